@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class GameCenterAch1Unlock : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () 
+	{
+		// Reports exampleach1 as fully complete on start; the result is only logged.
+		Social.ReportProgress("exampleach1", 100.0, (bool result) =>
+	    {
+			if(result)
+			{
+				Debug.Log ("achievement report success");
+			}	
+			else
+			{
+				Debug.Log ("achievement report fail");
+			}	
+		});
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class GameCenterAch3Unlock : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () 
+	{
+		// Reports exampleach3 as fully complete on start; the result is only logged.
+		Social.ReportProgress("exampleach3", 100.0, (bool result) =>
+	    {
+			if(result)
+			{
+				Debug.Log ("achievement report success");
+			}	
+			else
+			{
+				Debug.Log ("achievement report fail");
+			}	
+		});
+	}
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public class Siege : MonoBehaviour {
+	public GameObject siegefoot;
+	public GameObject pa;
+		public GameObject ma;
+	public int damagei;
+	public UILabel dama;
+	private float damagef;
+	private float damageiF;
+	public bool siegeclick;
+	public bool sg = true;
+	// Use this for initialization
+	void Start () {
+			damagei = ObscuredPrefs.GetInt("damage");
+			Debug.Log ("damage sedcon called ******************************"+damagei);
+	}
+	// Update is called once per frame
+	void Update () {
+		
+		
+			if(CFInput.GetButtonDown("Siege"))
+		{	
+			Debug.Log ("siege clicked");
+			if(sg)
+			{siegeon();sg = !sg;}
+			else
+			{siegeoff();
+				sg = !sg;
+			}
+		}
+	if(siegeclick)
+			{
+				siegeclick = false;
+				if(sg)
+			{siegeon();sg = !sg;}
+			else
+			{
+				siegeoff();
+				sg=!sg;
+			}
+			}
+	}
+	public void siegeco(){
+		siegeclick = true;
+	}
+		void siegeon()
+			{
+				pa = GameObject.FindWithTag ("milabel");
+				UIwin widget = ((UIwin)pa.GetComponent(typeof (UIwin)));
+				siegefoot.SetActive(true);
+				damagei = ObscuredPrefs.GetInt("damage");
+				Debug.Log ("called damage" + damagei);
+				damagef = damagei*1.000f+10;
+				Debug.Log ("added damage" + damagei);
+				damagei = damagei+10;
+				Debug.Log ("added f damage" + damagei);
+				damageiF = 10000*(1+(damagef)/10);
+				Debug.Log ("showed damage" + damagei);
+				widget.showdam(damageiF);
+				ObscuredPrefs.SetInt("damage",damagei);
+				TankMover pa2 = ((TankMover)ma.GetComponent(typeof (TankMover)));
+				pa2.sg = true;
+					
+			}
+			void siegeoff()
+			{
+					pa = GameObject.FindWithTag ("milabel");
+				UIwin widget = ((UIwin)pa.GetComponent(typeof (UIwin)));
+				siegefoot.SetActive(false);
+				damagei = ObscuredPrefs.GetInt("damage");
+				damagef = damagei*1.000f-10;
+				damagei = damagei-10;
+				damageiF = 10000*(1+(damagef)/10);
+				Debug.Log ("damage" + damagei);
+				widget.showdam(damageiF);
+				ObscuredPrefs.SetInt("damage",damagei);
+				TankMover pa2 = ((TankMover)ma.GetComponent(typeof (TankMover)));
+				pa2.sg = false;
+			}
+}
