@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// A projectile's hit: damages what carries a DamageManager or DamageManager1 off the shooter's side.
+/// </summary>
+public class Damage : DamageBase {
+	public string shootername;
+	public string sidecolor;
+
+	public void rigidon () {
+		Debug.Log("rigid on " + shootername);
+		GetComponent<Rigidbody>().isKinematic = false;
+	}
+
+	// Sent by WeaponLauncher for shells fired out of siege: the main camera follows this shell.
+	void maincamera () {
+		Camera.main.GetComponent<CameraFollower>().Target = gameObject;
+	}
+
+	void OnCollisionEnter (Collision collision) {
+		if (collision.gameObject.GetComponent<DamageManager>() || collision.gameObject.GetComponent<DamageManager1>()) {
+			if ((sidecolor == "blue" && collision.gameObject.tag == "Blue") || (sidecolor == "gold" && collision.gameObject.tag == "Gold")) {
+				return;
+			}
+			Debug.Log(shootername + " hit " + collision.gameObject.name);
+			collision.gameObject.GetComponent<PhotonView>().RPC("ApplyDamage", PhotonTargets.All, this.Damage);
+			if (Effect) {
+				Instantiate(Effect, transform.position, transform.rotation);
+			}
+			// Removed as Supply.destro removes a crate: locally, or by the owner over the network.
+			if (GetComponent<PhotonView>().instantiationId == 0) {
+				Destroy(gameObject);
+			}
+			else if (GetComponent<PhotonView>().isMine) {
+				PhotonNetwork.Destroy(gameObject);
+			}
+		}
+	}
+}
