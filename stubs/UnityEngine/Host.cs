@@ -63,7 +63,7 @@ namespace UnityEngine
 
 		// ---- the scene ----
 		internal static void Register(GameObject go) { objects.Add(go); }
-		public static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
+		public static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed && !g.transform.root.gameObject.asset).ToList(); }
 		internal static void Walk(GameObject go, Action<GameObject> act)
 		{
 			act(go);
@@ -75,7 +75,20 @@ namespace UnityEngine
 		}
 		static bool Runs(MonoBehaviour mb) { return mb && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy; }
 
-		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
+		/// <summary>An asset under Resources: a registered GameObject leaves the scene, as a prefab is no scene object.</summary>
+		public static void RegisterResource(string path, Object asset)
+		{
+			resources[path] = asset;
+			if (asset is GameObject) ((GameObject)asset).transform.root.gameObject.asset = true;
+		}
+		/// <summary>A prefab: an object outside the scene whose scripts never run (children may be added to it).</summary>
+		public static GameObject Prefab(string name, params Type[] scripts)
+		{
+			GameObject g = new GameObject(name);
+			g.asset = true;
+			foreach (Type t in scripts) g.AddComponent(t);
+			return g;
+		}
 		internal static Object Resource(string path) { Object o; return resources.TryGetValue(path, out o) ? o : null; }
 		/// <summary>What the level's scene holds: run after a level of that name loads.</summary>
 		public static void OnLevel(string name, Action setup) { levelSetups[name] = setup; }
