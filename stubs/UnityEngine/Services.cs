@@ -228,8 +228,8 @@ namespace UnityEngine
 			{
 				string signedIn = Environment.GetEnvironmentVariable("SIGNIN_ID");
 				authenticated = !string.IsNullOrEmpty(signedIn);
-				id = authenticated ? signedIn : "0";
-				userName = authenticated ? Environment.GetEnvironmentVariable("SIGNIN_NAME") ?? signedIn : "Lerpz";
+				id = authenticated ? signedIn : "";
+				userName = authenticated ? Environment.GetEnvironmentVariable("SIGNIN_NAME") ?? signedIn : "";
 				callback(authenticated);
 			}
 		}
