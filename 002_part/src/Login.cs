@@ -415,6 +415,7 @@ public class Login : MonoBehaviour {
 					message += "Enter your information \n";
 					}
 				else {
+					id = user;
 					WWWForm form = new WWWForm();
 					form.AddField("user",user);
 					form.AddField("password",password);
