@@ -53,11 +53,6 @@ public class Setgold : MonoBehaviour {
 		destro2=win2;
 		name3.text=win2.ToString ();
 		
-		if(runor2=="run")
-		{
-			setshots();
-			runaway.SetActive(true);
-		}
 		if(destro2<1)
 		{
 			rank3.spriteName="1";
@@ -150,6 +145,11 @@ public class Setgold : MonoBehaviour {
 		{
 			mgun=sgun;
 		}
+		if(runor2=="run")
+		{
+			setshots();
+			runaway.SetActive(true);
+		}
 		
 		string f=PlayerPrefs.GetString("first");
 		
@@ -209,72 +209,72 @@ public class Setgold : MonoBehaviour {
 			rank3.spriteName="1";
 			deduc=0;
 		}
-		if(destro2>1&&destro2<=2)
+		if(destro2>=1&&destro2<2)
 		{
 			rank3.spriteName="2";
 			deduc=1;
 		}
 		
-		if(destro2>2&&destro2<=4)
+		if(destro2>=2&&destro2<4)
 		{
 			rank3.spriteName="3";
 			deduc=1;
 		}
-		if(destro2>4&&destro2<=8)
+		if(destro2>=4&&destro2<8)
 		{
 			rank3.spriteName="4";
 			deduc=1;
 		}
-		if(destro2>8&&destro2<=16)
+		if(destro2>=8&&destro2<16)
 		{
 			rank3.spriteName="5";
 			deduc=1;
 		}
-		if(destro2>16&&destro2<=32)
+		if(destro2>=16&&destro2<32)
 		{
 			rank3.spriteName="6";
 			deduc=2;
 		}
-		if(destro2>32&&destro2<=64)
+		if(destro2>=32&&destro2<64)
 		{
 			rank3.spriteName="7";
 			deduc=3;
 		}
-		if(destro2>64&&destro2<=128)
+		if(destro2>=64&&destro2<128)
 		{
 			rank3.spriteName="8";
 			deduc=6;
 		}
-		if(destro2>128&&destro2<=256)
+		if(destro2>=128&&destro2<256)
 		{
 			rank3.spriteName="9";
 			deduc=12;
 		}
-		if(destro2>256&&destro2<=512)
+		if(destro2>=256&&destro2<512)
 		{
 			rank3.spriteName="10";
 			deduc=25;
 		}
-		if(destro2>512&&destro2<=1024)
+		if(destro2>=512&&destro2<1024)
 		{
 			rank3.spriteName="11";
 			deduc=51;
 		}
-		if(destro2>1024&&destro2<=2048)
+		if(destro2>=1024&&destro2<2048)
 		{
 			rank3.spriteName="12";
 			deduc=102;
 		}
-		if(destro2>2048&&destro2<=4096)
+		if(destro2>=2048&&destro2<4096)
 		{
 			rank3.spriteName="13";
 		}
-		if(destro2>4096&&destro2<=8192)
+		if(destro2>=4096&&destro2<8192)
 		{
 			rank3.spriteName="14";
 			deduc=410;
 		}
-		if(destro2>8192)
+		if(destro2>=8192)
 		{
 			rank3.spriteName="15";
 			deduc=820;
