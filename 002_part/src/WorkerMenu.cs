@@ -452,6 +452,7 @@ WWW down = new WWW(url,fom);
          
 
     }
+    break;
 
 }
 else{

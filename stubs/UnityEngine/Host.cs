@@ -23,7 +23,7 @@ namespace UnityEngine
 		class Invocation { public MonoBehaviour mb; public string name; public float at, repeat; }
 		static List<Invocation> invokes = new List<Invocation>();
 		static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-		static List<Action> later = new List<Action>();
+		static List<KeyValuePair<int, Action>> later = new List<KeyValuePair<int, Action>>();
 		static object pendingLevel;
 		static Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static Dictionary<string, Action> levelSetups = new Dictionary<string, Action>();
@@ -92,8 +92,8 @@ namespace UnityEngine
 		internal static Object Resource(string path) { Object o; return resources.TryGetValue(path, out o) ? o : null; }
 		/// <summary>What the level's scene holds: run after a level of that name loads.</summary>
 		public static void OnLevel(string name, Action setup) { levelSetups[name] = setup; }
-		/// <summary>Runs at the start of the next frame (a reply that comes over a network).</summary>
-		public static void Later(Action act) { later.Add(act); }
+		/// <summary>Runs at the start of the frame after this one (a reply that comes over a network); a host call between frames belongs to the coming frame, as a button press does.</summary>
+		public static void Later(Action act) { later.Add(new KeyValuePair<int, Action>(FrameCount + 1, act)); }
 
 		// ---- input ----
 		public static void SetButton(string name, bool down)
@@ -140,7 +140,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.deltaTime = DeltaTime * Time.timeScale;
-			List<Action> now = later; later = new List<Action>();
+			List<Action> now = later.Where(l => l.Key <= FrameCount).Select(l => l.Value).ToList();
+			later.RemoveAll(l => l.Key <= FrameCount);
 			foreach (Action a in now) Guard(a);
 			foreach (MonoBehaviour mb in Scripts())
 			{
