@@ -48,6 +48,7 @@ public class SceneLoader : MonoBehaviour
 
     private void SetupSceneAndScenePrefabs()
     {
+        RemoveEditorTaggedObjectsFromScene();
     }
 
     private void UpdateLoadingScreenAtStart()
