@@ -8,6 +8,7 @@ public class SimpleAnimator : UnityEngine.MonoBehaviour
 	int currentMovement = 0;
 	public virtual void  Start()
 	{
+		this.cycle = this.movements[this.currentMovement].cycles;
 		this.ChangeMovement(this.currentMovement);
 	}
 	public virtual void  Update()
@@ -66,7 +67,7 @@ public class SimpleAnimator : UnityEngine.MonoBehaviour
 	{
 		if(this.currentMovement != chMovement)
 		{
-			this.cycle = this.movements[this.currentMovement].cycles;
+			this.cycle = this.movements[chMovement].cycles;
 		}
 		this.currentMovement = chMovement;
 		// Example: cycleTime 2 entered at time 5 runs until 7. Restarting the same index resets
