@@ -165,7 +165,7 @@ public class SceneLoadingTests : World
 		Assert.Empty(Tester());
 		Host.Frames(1);
 		Assert.True(SceneLoad.LoadingIsDone);
-		Assert.Equal(new[] { "Awake" }, Tester());
+		Assert.Equal(new[] { "Awake", "Start" }, Tester());
 		Host.Frames(2);
 		Assert.Equal(new[] { "Awake", "Start" }, Tester().Take(2));
 		Assert.Contains("Update", Tester());

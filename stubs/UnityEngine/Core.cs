@@ -47,8 +47,8 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			if (typeof(GameObject).IsAssignableFrom(type)) return Host.Live().ToArray();
-			return Host.Live().SelectMany(g => g.components).Where(c => c && type.IsInstanceOfType(c)).ToArray();
+			if (typeof(GameObject).IsAssignableFrom(type)) return Host.Live().Where(g => g.activeInHierarchy).ToArray();
+			return Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => c && type.IsInstanceOfType(c)).ToArray();
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}

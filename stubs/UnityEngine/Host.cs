@@ -157,7 +157,7 @@ namespace UnityEngine
 			}
 			foreach (Coroutine co in coroutines.ToList())
 			{
-				if (co.done || !co.owner || !co.owner.gameObject.activeInHierarchy || co.lastStep == FrameCount) continue;
+				if (co.done || !co.owner || !co.owner.gameObject.activeInHierarchy || co.lastStep == FrameCount || co.waiting is WaitForEndOfFrame) continue;
 				if (Ready(co)) Step(co);
 			}
 			coroutines.RemoveAll(c => c.done || !c.owner);
@@ -166,6 +166,10 @@ namespace UnityEngine
 			GUI.BeginPass();
 			Phase("OnGUI");
 			Drawn = drawing; drawing = null;
+			foreach (Coroutine co in coroutines.Where(c => c.waiting is WaitForEndOfFrame).ToList())
+			{
+				if (!co.done && co.owner && co.owner.gameObject.activeInHierarchy) Step(co);
+			}
 			clicks.Clear(); typed.Clear();
 			foreach (KeyValuePair<Object, float> d in destroys.ToList())
 			{
