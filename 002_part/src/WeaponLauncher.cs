@@ -677,7 +677,7 @@ public class WeaponLauncher : WeaponBase {
 			if(maxammotemp-ammotemp<3)
 			{
 				AmmoMax=maxammotemp;
-
+				CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("rocket", maxammotemp);
 				Ammo = AmmoMax;
 				rocket_l.text=Ammo+"/"+AmmoMax;
 			}
@@ -708,7 +708,7 @@ public class WeaponLauncher : WeaponBase {
 			if(maxammotemp-ammotemp<5)
 			{
 				AmmoMax=maxammotemp;
-				
+				CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("bomb", maxammotemp);
 				Ammo = AmmoMax;
 				bomb_l.text=Ammo+"/"+AmmoMax;
 			}
