@@ -253,14 +253,17 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
 				{
 					mb.coroutines.ForEach(c => c.done = true);
-					if (mb.awoken && mb.enabled) Call(mb, "OnDisable", new object[0], true, go);
+					if (mb.awoken && mb.enabled) CallAlways(mb, "OnDisable");
 				}
 			});
 		}
-		static void Call(MonoBehaviour mb, string name, object[] args, bool evenDisabled, GameObject inactive)
+		/// <summary>Calls a message even on an object being deactivated or destroyed (OnDisable, OnDestroy).</summary>
+		static void CallAlways(MonoBehaviour mb, string name)
 		{
-			MethodInfo m = FindMethod(mb.GetType(), name, args.Length);
-			if (m != null) Guard(() => m.Invoke(mb, args));
+			MethodInfo m = FindMethod(mb.GetType(), name, 0);
+			if (m == null) return;
+			try { m.Invoke(mb, new object[0]); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
 
 		// ---- Invoke and coroutines ----
@@ -334,7 +337,7 @@ namespace UnityEngine
 			{
 				mb.coroutines.ForEach(co => co.done = true);
 				if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable", new object[0]);
-				Call(mb, "OnDestroy", new object[0], true, null);
+				CallAlways(mb, "OnDestroy");
 			}
 			if (!(c is Transform)) c.destroyed = true;
 		}
