@@ -29,6 +29,7 @@ static class Program
 			Environment.SetEnvironmentVariable("GAME_SERVER", new GameServer.Server().Start());
 		}
 		Host.Reset();
+		UnityEngine.Random.InitState(Environment.TickCount);
 		panels = new[] { Panel("gc", false), Panel("gc_regi_q", false), Panel("gc_choose_side", false), Panel("gc_welcome", false),
 			Panel("gc_login", false), Panel("ask", false), Panel("nam", false), Panel("nam2", false), Panel("noline", false), Panel("regi", false) };
 		labels = new[] { "pingtest", "nameo", "debug", "debug3", "debug4", "debug5" }.Select(Label).ToArray();

@@ -244,7 +244,9 @@ public class AccountTests : World
 		menu.logintex = new Texture2D { name = "logintex" };
 		Screen.lockCursor = true;
 		Host.Frames(1);
-		Assert.True(Drawn("Tank Battle 0.9") && Drawn("Choose your side") && Drawn("BLUE"));
+		Assert.Equal("Label", Host.Drawn[0].Kind);
+		Assert.NotEmpty(Host.Drawn[0].Text);
+		Assert.True(Drawn("Choose your side") && Drawn("RED") && Drawn("BLUE"));
 		Assert.False(Screen.lockCursor);
 		Host.Click("RED");
 		Host.Frames(2);

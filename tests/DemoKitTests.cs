@@ -69,6 +69,30 @@ public class DemoKitTests : World
 		Host.Frames(1);
 		Assert.False(idle);
 		Assert.Equal(2, Host.Live().Count(g => g.name == "wreck(Clone)"));
+
+		Fuel tank = Player("tank", 3).AddComponent<Fuel>();
+		Pickup crate = Make("crate", typeof(Pickup)).GetComponent<Pickup>();
+		crate.target = tank.gameObject;
+		crate.autoCollect = true;
+		crate.activeDistance = 8;
+		crate.callFunction = "Refuel";
+		crate.sendValue = 25;
+		crate.wreck = wreck;
+		Host.Frames(5);
+		Host.Trigger(crate.gameObject, near);
+		Host.Frames(1);
+		Assert.True(crate && tank.got == 0);
+		Host.Trigger(crate.gameObject, tank.gameObject);
+		Host.Frames(1);
+		Assert.False(crate);
+		Assert.Equal(25, tank.got);
+		Assert.Equal(3, Host.Live().Count(g => g.name == "wreck(Clone)"));
+	}
+
+	class Fuel : MonoBehaviour
+	{
+		public float got;
+		void Refuel(float value) { got = value; }
 	}
 
 	static PickupHolder Holder(string name, EmittingType when, float x, params GameObject[] pickups)

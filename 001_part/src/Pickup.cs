@@ -72,6 +72,8 @@ public class Pickup : UnityEngine.MonoBehaviour
 		{
 			if(collider.gameObject == this.target)
 			{
+				this.target.SendMessage(this.callFunction,this.sendValue,UnityEngine.SendMessageOptions.DontRequireReceiver);
+				this.GatherPickup();
 			}
 		}
 	}
