@@ -45,6 +45,15 @@ public class LobbyTests : World
 		return m;
 	}
 
+	/// <summary>From a fresh world, a player of that side joins the tower that others hold and play in.</summary>
+	static void Join(string tower, string side)
+	{
+		Host.Reset();
+		PhotonHost.AddRoom(tower, 2, 6, "Demo1");
+		Host.Press(Enter(tower, side), "createorjoin");
+		Host.Frames(3);
+	}
+
 	[Fact]
 	public void M1_ConnectsWithStoredNameAndDisconnectLoadsLost()
 	{
@@ -151,10 +160,11 @@ public class LobbyTests : World
 	[Fact]
 	public void M3_OwnSideFullShowsFullDialogAndUnlistedTowerShowsEmpty()
 	{
+		for (int i = 0; i < 3; i++) Join("3500", "gold");
+		Host.Reset();
 		PhotonHost.AddRoom("3500", 3, 6);
-		Server.Teams["3500"] = new[] { 3, 0 };
 		GameObject listed = Tower("3500"), unlisted = Tower("1500");
-		WorkerMenu m = Menu("blue");
+		WorkerMenu m = Menu("gold");
 		Host.Frames(1);
 		Host.Trigger(m.gameObject, listed);
 		Host.Seconds(1.1f);
@@ -182,17 +192,17 @@ public class LobbyTests : World
 		Assert.Equal("1500", PhotonNetwork.room.name);
 		Assert.Equal(6, PhotonNetwork.room.maxPlayers);
 		Assert.True(PhotonNetwork.isMasterClient);
-		Assert.Equal(new[] { 0, 0 }, Server.Teams["1500"]);
+		Assert.Equal(new[] { 1, 0 }, Server.Teams["1500"]);
 	}
 
 	[Fact]
-	public void M4_TakenNameJoinsTheRoom()
+	public void M4_TakenNameJoinsTheRoomAndItsLevel()
 	{
-		PhotonHost.AddRoom("500", 2, 6);
-		WorkerMenu m = Enter("500");
-		Host.Press(m, "createorjoin");
-		Host.Frames(3);
+		Join("500", "blue");
+		Join("500", "gold");
+		Assert.Equal(new[] { 1, 1 }, Server.Teams["500"]);
 		Assert.True(Logged("create failed"));
+		Assert.Equal("Demo1", Application.loadedLevelName);
 		Assert.Equal("500", PhotonNetwork.room.name);
 		Assert.Equal(3, PhotonNetwork.room.playerCount);
 		Assert.False(PhotonNetwork.isMasterClient);

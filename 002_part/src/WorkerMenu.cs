@@ -219,6 +219,10 @@ public void OnGUI ()
 
 void OnJoinedRoom()
 	{
+	if(side=="blue"){
+		StartCoroutine(addnum());}
+	if(side=="gold"){
+		StartCoroutine(addnum2());}
 	}
 
 
@@ -226,6 +230,7 @@ void OnJoinedRoom()
     {   WWWForm fom=new WWWForm();
         string url = "http://www.gameserver.example/addnum.php";
 fom.AddField("blue",1);
+fom.AddField("tower",PhotonNetwork.room.name);
         
         
 
@@ -244,6 +249,7 @@ WWW down3 = new WWW(url,fom);
     {   WWWForm fom=new WWWForm();
         string url = "http://www.gameserver.example/addnum2.php";
 fom.AddField("gold",1);
+fom.AddField("tower",PhotonNetwork.room.name);
         
         
 

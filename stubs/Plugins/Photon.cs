@@ -26,6 +26,8 @@ public class RoomInfo
 	/// <summary>0: no limit.</summary>
 	public int maxPlayers;
 	public bool open = true;
+	/// <summary>The level the room's master loaded, kept with the room while automaticallySyncScene is set.</summary>
+	public string level;
 	public RoomInfo(string name, int playerCount, int maxPlayers) { this.name = name; this.playerCount = playerCount; this.maxPlayers = maxPlayers; }
 }
 public class Room : RoomInfo { public Room(string name, int playerCount, int maxPlayers) : base(name, playerCount, maxPlayers) { } }
@@ -99,7 +101,7 @@ public static class PhotonHost
 		rooms.Clear(); players.Clear(); Buffered.Clear(); RefuseConnection = false;
 		PhotonNetwork.Reset();
 	}
-	public static void AddRoom(string name, int playerCount, int maxPlayers) { rooms.Add(new RoomInfo(name, playerCount, maxPlayers)); }
+	public static void AddRoom(string name, int playerCount, int maxPlayers, string level = null) { rooms.Add(new RoomInfo(name, playerCount, maxPlayers) { level = level }); }
 	public static void AddPlayer(int id, string name) { players.Add(new PhotonPlayer(id, name)); }
 	internal static PhotonPlayer Player(int id)
 	{
@@ -238,6 +240,7 @@ public static class PhotonNetwork
 		isMasterClient = false;
 		state = PeerState.Joined;
 		Callback("OnJoinedRoom");
+		if (automaticallySyncScene && r.level != null) Application.LoadLevel(r.level);
 	}
 
 	public static bool LeaveRoom()
@@ -249,7 +252,11 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	public static void LoadLevel(string level) { Application.LoadLevel(level); }
+	public static void LoadLevel(string level)
+	{
+		if (automaticallySyncScene && isMasterClient && room != null) room.level = level;
+		Application.LoadLevel(level);
+	}
 	public static void LoadLevel(int level) { Application.LoadLevel(level); }
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
