@@ -90,6 +90,11 @@ public class ShopTests : World
 		Host.Press(s, "ded");
 		Assert.Equal(new[] { "18", "6" }, new[] { s.name3.text, s.rank3.spriteName });
 		Assert.Equal(18, a.Win);
+
+		GameObject tank = Make("tank", typeof(PhotonView), typeof(DamageManager));
+		tank.GetComponent<PhotonView>().ownerId = PhotonNetwork.player.ID;
+		tank.GetComponent<PhotonView>().RPC("Sethp", PhotonTargets.AllBuffered, 0, 18);
+		Assert.False(Shop().runaway.activeSelf);
 	}
 
 	[Fact]

@@ -47,6 +47,7 @@ public class WeaponTests : World
 		cam = Make("Main Camera", typeof(Camera), typeof(CameraFollower));
 		cam.tag = "MainCamera";
 		GameObject t = Host.Prefab("tank", typeof(PhotonView), typeof(DamageManager), typeof(GunHanddle), typeof(TankMover), typeof(Netmove));
+		t.GetComponent<PhotonView>().observed = t.GetComponent<Netmove>();
 		GameObject gunBase = Part(Part(t, "HeadPart"), "GunBase", typeof(WeaponController), typeof(TankHUD), typeof(Siege));
 		gunBase.GetComponent<TankHUD>().pa = t;
 		Siege s = gunBase.GetComponent<Siege>();
@@ -245,7 +246,7 @@ public class WeaponTests : World
 	[Fact]
 	public void B5_SiegeRaisesDamageHoldsTankAndCameraFollowsShell()
 	{
-		ObscuredPrefs.SetInt("damage", 3);
+		ObscuredPrefs.SetInt("damage", 5);
 		Battle(5);
 		GameObject board = Make("board", typeof(UIwin));
 		board.tag = "milabel";
@@ -258,24 +259,30 @@ public class WeaponTests : World
 		ui.damageu = Comp<UISlider>();
 		CameraFollower follow = cam.GetComponent<CameraFollower>();
 		TankMover mover = tank.GetComponent<TankMover>();
+		GameObject foe = Make("foe", typeof(PhotonView), typeof(DamageManager));
+		foe.tag = "Gold";
+		DamageManager hp = foe.GetComponent<DamageManager>();
+		hp.HP = 1000;
 		Host.Frames(1);
 
 		Hold("Siege");
 		Assert.True(siege.siegefoot.activeSelf);
-		Assert.Equal(13, ObscuredPrefs.GetInt("damage"));
-		Assert.Equal("23000", ui.damage.text);
+		Assert.Equal(15, ObscuredPrefs.GetInt("damage"));
+		Assert.Equal("25000", ui.damage.text);
 		Assert.True(mover.sg);
 		Host.SetAxis("Vertical", 1);
 		Host.Frames(5);
 		Assert.Equal(0, tank.transform.position.z);
 		Fire(3);
 		Assert.Equal(GameObject.Find("bullet_cannon(Clone)"), follow.Target);
+		Host.Collide(GameObject.Find("bullet_cannon(Clone)"), foe);
+		Assert.Equal(1000 - 50, hp.HP);
 
 		Host.Press(siege, "siegeco");
 		Host.Frames(1);
 		Assert.False(siege.siegefoot.activeSelf);
-		Assert.Equal(3, ObscuredPrefs.GetInt("damage"));
-		Assert.Equal("13000", ui.damage.text);
+		Assert.Equal(5, ObscuredPrefs.GetInt("damage"));
+		Assert.Equal("15000", ui.damage.text);
 		Assert.False(mover.sg);
 		Host.Frames(5);
 		Assert.True(tank.transform.position.z > 0);
@@ -283,6 +290,10 @@ public class WeaponTests : World
 		Host.Seconds(0.6f);
 		Fire(3);
 		Assert.Equal(tank, follow.Target);
+		Host.Collide(GameObject.Find("bullet_cannon(Clone)"), foe);
+		Assert.Equal(950 - 30, hp.HP);
+		Host.Collide((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("bullet_cannon")), foe);
+		Assert.Equal(920 - 20, hp.HP);
 	}
 
 	[Fact]
@@ -297,7 +308,9 @@ public class WeaponTests : World
 		MouseLook look = rig.AddComponent<MouseLook>();
 		look.cc = eye;
 		GameObject other = Make("tank(Clone)", typeof(PhotonView), typeof(TankMover), typeof(Netmove));
-		other.GetComponent<PhotonView>().ownerId = 2;
+		PhotonView remote = other.GetComponent<PhotonView>();
+		remote.ownerId = 2;
+		remote.observed = other.GetComponent<Netmove>();
 
 		Host.SetAxis("Vertical", 1);
 		Host.Seconds(1);
@@ -309,9 +322,11 @@ public class WeaponTests : World
 		Assert.Equal(30, tank.transform.eulerAngles.y, 1);
 		Assert.Equal(Vector3.zero, other.transform.position);
 
-		PhotonStream sent = new PhotonStream(true, null);
-		tank.GetComponent<Netmove>().OnPhotonSerializeView(sent, null);
-		other.GetComponent<Netmove>().OnPhotonSerializeView(new PhotonStream(false, sent.ToArray()), null);
+		Host.Frames(5);
+		object[] sent = PhotonHost.Sent[tank.GetComponent<PhotonView>().viewID];
+		Assert.Equal(tank.transform.position, (Vector3)sent[0]);
+		Assert.False(PhotonHost.Sent.ContainsKey(remote.viewID));
+		PhotonHost.Receive(remote, sent);
 		Host.Seconds(2);
 		Assert.True(Vector3.Distance(other.transform.position, tank.transform.position) < 0.01f);
 		Assert.Equal(30, other.transform.eulerAngles.y, 1);
@@ -360,6 +375,11 @@ public class WeaponTests : World
 		Assert.Equal(10, foe.GetComponent<DamageManager>().HP);
 		Host.Frames(1);
 		Assert.False(shell);
+		GameObject theirs = Shot();
+		theirs.GetComponent<PhotonView>().ownerId = 2;
+		Host.Collide(theirs, foe);
+		Assert.Equal(10, foe.GetComponent<DamageManager>().HP);
+		UnityEngine.Object.Destroy(theirs);
 		Host.Collide(Shot(), foe);
 		Host.Frames(1);
 		Assert.False(foe);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// A projectile's hit: damages what carries a DamageManager or DamageManager1 off the shooter's side.
@@ -23,15 +24,21 @@ public class Damage : DamageBase {
 				return;
 			}
 			Debug.Log(shootername + " hit " + collision.gameObject.name);
-			collision.gameObject.GetComponent<PhotonView>().RPC("ApplyDamage", PhotonTargets.All, this.Damage);
+			PhotonView view = GetComponent<PhotonView>();
+			// Only the shell's owner reports the hit; the player's own networked shells hit as the
+			// upgrade screen shows the damage (damage 5 hits 1.5 times as hard, siege adds 10).
+			if (view.instantiationId == 0 || view.isMine) {
+				int hit = view.instantiationId == 0 ? this.Damage : (int)(this.Damage * (1 + ObscuredPrefs.GetInt("damage") / 10f));
+				collision.gameObject.GetComponent<PhotonView>().RPC("ApplyDamage", PhotonTargets.All, hit);
+			}
 			if (Effect) {
 				Instantiate(Effect, transform.position, transform.rotation);
 			}
 			// Removed as Supply.destro removes a crate: locally, or by the owner over the network.
-			if (GetComponent<PhotonView>().instantiationId == 0) {
+			if (view.instantiationId == 0) {
 				Destroy(gameObject);
 			}
-			else if (GetComponent<PhotonView>().isMine) {
+			else if (view.isMine) {
 				PhotonNetwork.Destroy(gameObject);
 			}
 		}

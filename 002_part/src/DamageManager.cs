@@ -40,7 +40,7 @@ public class DamageManager : MonoBehaviour
 
 	/// <summary>
 	/// Health scaled as the upgrade screen shows the shield: shield 5 gives 1.5 times. The own tank
-	/// also keeps the wins it started the battle with.
+	/// also keeps the wins it started the battle with, and its next battle ends a run-away.
 	/// </summary>
 	[RPC]
 	public void Sethp(int shield, int wins)
@@ -51,6 +51,7 @@ public class DamageManager : MonoBehaviour
 		{
 			ObscuredPrefs.SetInt("startrank", wins);
 			ObscuredPrefs.SetString("check_fight", "fought");
+			ObscuredPrefs.DeleteKey("runaway");
 		}
 	}
 

@@ -54,9 +54,23 @@ public class PhotonView : UnityEngine.MonoBehaviour
 	public int viewID;
 	public int ownerId;
 	public int instantiationId;
+	/// <summary>The script whose OnPhotonSerializeView the network calls, as the prefab holds it.</summary>
+	public Component observed;
 	/// <summary>Mine when this client owns it; a scene object (owner 0) belongs to the master client.</summary>
 	public bool isMine { get { return ownerId == PhotonNetwork.player.ID || (ownerId == 0 && PhotonNetwork.isMasterClient); } }
 	public PhotonPlayer owner { get { return PhotonHost.Player(ownerId); } }
+
+	/// <summary>The network's call of the observed script: writing on the owner's client, reading on the others'.</summary>
+	internal object[] Serialize(PhotonStream stream)
+	{
+		MethodInfo m = observed == null ? null : observed.GetType().GetMethod("OnPhotonSerializeView");
+		if (m != null)
+		{
+			try { m.Invoke(observed, new object[] { stream, new PhotonMessageInfo() }); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+		}
+		return stream.ToArray();
+	}
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
@@ -92,13 +106,15 @@ public static class PhotonHost
 	internal static List<RoomInfo> rooms = new List<RoomInfo>();
 	internal static List<PhotonPlayer> players = new List<PhotonPlayer>();
 	public static List<string> Buffered = new List<string>();
+	/// <summary>What this client's own views wrote at the last send, by view id.</summary>
+	public static Dictionary<int, object[]> Sent = new Dictionary<int, object[]>();
 	/// <summary>When set, the next connection attempt fails.</summary>
 	public static bool RefuseConnection;
 
 	static PhotonHost() { Host.OnReset += Reset; }
 	public static void Reset()
 	{
-		rooms.Clear(); players.Clear(); Buffered.Clear(); RefuseConnection = false;
+		rooms.Clear(); players.Clear(); Buffered.Clear(); Sent.Clear(); RefuseConnection = false;
 		PhotonNetwork.Reset();
 	}
 	public static void AddRoom(string name, int playerCount, int maxPlayers, string level = null) { rooms.Add(new RoomInfo(name, playerCount, maxPlayers) { level = level }); }
@@ -108,6 +124,8 @@ public static class PhotonHost
 		if (id == PhotonNetwork.player.ID) return PhotonNetwork.player;
 		return players.FirstOrDefault(p => p.ID == id) ?? new PhotonPlayer(id, "");
 	}
+	/// <summary>Hands what a player that others hold wrote to the local copy of that player's view.</summary>
+	public static void Receive(PhotonView view, object[] written) { view.Serialize(new PhotonStream(false, written)); }
 	/// <summary>Drops the connection, as a lost network does.</summary>
 	public static void Disconnect() { PhotonNetwork.Disconnect(); }
 }
@@ -117,15 +135,17 @@ public static class PhotonNetwork
 	static bool offline;
 	static PeerState state = PeerState.PeerCreated;
 	static int lastViewId;
+	static float nextSend;
+	const float SendInterval = 0.1f;
 	public static bool automaticallySyncScene;
 	public static PhotonPlayer player = new PhotonPlayer(1, "");
 	public static Room room { get; private set; }
 	public static bool isMasterClient { get; private set; }
 
-	static PhotonNetwork() { Host.OnReset += PhotonHost.Reset; }
+	static PhotonNetwork() { Host.OnReset += PhotonHost.Reset; Host.OnFrame += Send; }
 	internal static void Reset()
 	{
-		offline = false; state = PeerState.PeerCreated; lastViewId = 0; automaticallySyncScene = false;
+		offline = false; state = PeerState.PeerCreated; lastViewId = 0; nextSend = 0; automaticallySyncScene = false;
 		player = new PhotonPlayer(1, ""); room = null; isMasterClient = false;
 	}
 
@@ -137,6 +157,17 @@ public static class PhotonNetwork
 	public static int countOfRooms { get { return PhotonHost.rooms.Count; } }
 	public static int countOfPlayers { get { return PhotonHost.rooms.Sum(r => r.playerCount) + (connected && room == null ? 1 : 0); } }
 	public static RoomInfo[] GetRoomList() { return PhotonHost.rooms.ToArray(); }
+
+	/// <summary>At the send rate, in a room: the own views' observed scripts write, and what they wrote is kept to send.</summary>
+	static void Send()
+	{
+		if (room == null || Time.time < nextSend) return;
+		nextSend = Time.time + SendInterval;
+		foreach (PhotonView v in UnityEngine.Object.FindObjectsOfType<PhotonView>())
+		{
+			if (v.isMine && v.observed != null) PhotonHost.Sent[v.viewID] = v.Serialize(new PhotonStream(true, null));
+		}
+	}
 
 	static void Callback(string message, params object[] args) { Host.Broadcast(message, args); }
 	/// <summary>A reply of the cloud: a frame later, or at once offline.</summary>

@@ -46,6 +46,8 @@ namespace UnityEngine
 		public static Dictionary<string, double> Achievements = new Dictionary<string, double>();
 		/// <summary>Plug-in stand-ins hook their own reset here.</summary>
 		public static event Action OnReset;
+		/// <summary>Plug-in stand-ins hook their own per-frame work here (after Update, as a plug-in's Update would run).</summary>
+		public static event Action OnFrame;
 
 		public static void Reset()
 		{
@@ -149,6 +151,7 @@ namespace UnityEngine
 			}
 			Phase("FixedUpdate");
 			Phase("Update");
+			if (OnFrame != null) Guard(OnFrame);
 			foreach (Invocation inv in invokes.ToList())
 			{
 				if (!invokes.Contains(inv) || inv.at > Time.time) continue;
