@@ -87,6 +87,8 @@ public class AccountTests : World
 		Assert.StartsWith("Un", id);
 		Assert.Equal("gold", Server.Accounts[id].Side);
 		Assert.Equal(new[] { "ok", "true", id }, new[] { ObscuredPrefs.GetString("regi_gc"), ObscuredPrefs.GetString("un"), ObscuredPrefs.GetString("user") });
+		Assert.Equal(Server.Accounts[id].Password, ObscuredPrefs.GetString("pass"));
+		Assert.DoesNotContain(id, Server.Accounts[id].Password);
 		Assert.Equal("ok", PlayerPrefs.GetString("first"));
 		AssertLoaded(Server.Accounts[id]);
 	}
@@ -164,7 +166,7 @@ public class AccountTests : World
 		form("ann", "a1", "a1");
 		Assert.True(Drawn("Register succes"));
 		Assert.Equal(new[] { "a1", "blue" }, new[] { Server.Accounts["ann"].Password, Server.Accounts["ann"].Side });
-		Assert.Equal("ann", PlayerPrefs.GetString("u"));
+		Assert.Equal(new[] { "ann", "a1", "" }, new[] { ObscuredPrefs.GetString("u"), ObscuredPrefs.GetString("p"), PlayerPrefs.GetString("p") });
 
 		Host.Click("BACK");
 		Host.Frames(2);

@@ -274,7 +274,6 @@ public class FieldTests : World
 
 		Assert.True(sp.t1.activeSelf);
 		Assert.Same(ally, turret.go);
-		Assert.NotEmpty(Live("shell(Clone)"));
 		Assert.Single(Live("artillery_tower(Clone)"));
 		Assert.Single(Live("artillery(Clone)"));
 		Assert.Equal(new Vector3(0, 16, 10), Live("carrier(Clone)").Single().transform.position);
@@ -293,6 +292,8 @@ public class FieldTests : World
 
 		Assert.InRange(heli.transform.position.y, 18f, 18.2f);
 		Assert.Contains(Live("bullet_normal(Clone)"), b => b.GetComponent<Damage>().shootername == "ace");
+		// One shot a re-arm of 0 to 7 s in 18 s, not one every few frames.
+		Assert.InRange(Live("shell(Clone)").Length, 1, 10);
 	}
 
 	[Fact]

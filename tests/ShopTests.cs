@@ -74,6 +74,10 @@ public class ShopTests : World
 		ObscuredPrefs.SetString("check_fight", "fought");
 		Shop();
 		Assert.Equal(new[] { 11, 12, 6, 6, 11, 11 }, new[] { a.Gun, a.MGun, a.Rocket, a.MRocket, a.Bomb, a.MBomb });
+
+		s.setG(5);
+		Host.Press(s, "buy_gun");
+		Assert.Equal(new[] { 4, 4 }, new[] { ObscuredPrefs.GetInt("gold"), a.Gold });
 	}
 
 	[Fact]

@@ -105,7 +105,7 @@ public class DamageManager : MonoBehaviour
 	IEnumerator setwin(string n, int m)
 	{
 		WWWForm fom3 = new WWWForm();
-		string url3 = "http://www.game-server.example/setwin.php";
+		string url3 = "https://www.game-server.example/setwin.php";
 		fom3.AddField("user", n);
 		fom3.AddField("destroy", m);
 		WWW down3 = new WWW(url3, fom3);

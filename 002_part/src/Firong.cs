@@ -144,6 +144,7 @@ public class Firong : MonoBehaviour {
 					audio.mute=false;
 					firing();
 					fireon=false;
+					fire();
 				} 
 				if (sqrDist < 2*distance ) 
 				{
@@ -161,7 +162,6 @@ public class Firong : MonoBehaviour {
 					}
 				}
 			}
-			fire();
 		}	
 		if((go)&& (this.gameObject.name!="artillery_tower(Clone)") &&(this.gameObject.name!="artillery(Clone)"))
 		{

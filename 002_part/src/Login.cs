@@ -160,7 +160,7 @@ public class Login : MonoBehaviour {
 				id = string.Format("{0}{1}{2}", "Un",rnd1.ToString(),rnd2.ToString());
 				Debug.Log ("user" + user);
 				
-				pass = string.Format("{0}{1}",id,"PASSWORD_SUFFIX");
+				pass = Guid.NewGuid().ToString("N");
 				
 				StartCoroutine (gclogin());	
 		
@@ -211,7 +211,7 @@ public class Login : MonoBehaviour {
 				form.AddField("user",id);
 				form.AddField("nick",user);
 				form.AddField("password",pass);
-				WWW w = new WWW("http://www.game-server.example/login.php",form);
+				WWW w = new WWW("https://www.game-server.example/login.php",form);
 				debug.text = "yield called";
 				debug.text = Social.localUser.id;
 				yield return w;
@@ -310,7 +310,7 @@ public class Login : MonoBehaviour {
 			user = string.Format("{0}{1}{2}", "Un",rnd1.ToString(),rnd2.ToString());
 			id = string.Format("{0}{1}{2}", "Un",rnd1.ToString(),rnd2.ToString());
 			Debug.Log ("user" + user);
-			pass = string.Format("{0}{1}",id,"PASSWORD_SUFFIX");
+			pass = Guid.NewGuid().ToString("N");
 			side = "gold";
 			StartCoroutine(auth(user,id, pass, side));
 		}
@@ -346,7 +346,7 @@ public class Login : MonoBehaviour {
 			user = string.Format("{0}{1}{2}", "Un",rnd1.ToString(),rnd2.ToString());
 			id = string.Format("{0}{1}{2}", "Un",rnd1.ToString(),rnd2.ToString());
 			Debug.Log ("user" + user);
-			pass = string.Format("{0}{1}",user,"PASSWORD_SUFFIX");
+			pass = Guid.NewGuid().ToString("N");
 			side = "blue";
 			debug.text = "authentification calling";
 			StartCoroutine(auth(user,id, pass,side));
@@ -368,7 +368,7 @@ public class Login : MonoBehaviour {
 		post.AddField("user",i);
 		post.AddField("password",p);
 		post.AddField("side",s);
-		WWW w2 = new WWW("http://www.game-server.example/regigc.php",post);
+		WWW w2 = new WWW("https://www.game-server.example/regigc.php",post);
 		yield return w2;
 		
 		debug.text = w2.text;
@@ -419,7 +419,7 @@ public class Login : MonoBehaviour {
 					WWWForm form = new WWWForm();
 					form.AddField("user",user);
 					form.AddField("password",password);
-					WWW w = new WWW("http://www.game-server.example/login.php",form);
+					WWW w = new WWW("https://www.game-server.example/login.php",form);
 					StartCoroutine(login(w));
 				}
 			}
@@ -450,7 +450,7 @@ public class Login : MonoBehaviour {
 				message += "LogedIn \n";
 				WWWForm form = new WWWForm();
 				form.AddField("user",id);
-				WWW urlData2 = new WWW("http://www.game-server.example/getwin.php",form);
+				WWW urlData2 = new WWW("https://www.game-server.example/getwin.php",form);
 				StartCoroutine(GetUserwinData(urlData2));
 			}
 			else {

@@ -11,7 +11,8 @@ using UnityEngine;
 
 			void Start()
 			{
-
+				realPosition = transform.position;
+				realRotation = transform.rotation;
 			}
 			// Update is called once per frame
 			void Update()

@@ -33,10 +33,10 @@ public class Register : MonoBehaviour {
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), choosetex);
 		GUI.skin.label.fontSize = 20;
 		if (GUI.Button(new Rect(Screen.width/5 + Screen.width/40*7, Screen.height/3 + Screen.height/8 , Screen.width / 10, Screen.height/4), string.Empty, mystyle)) {
-			side = "blue"; chooseside = false; regon = true; PlayerPrefs.SetString(side, "blue");
+			side = "blue"; chooseside = false; regon = true; PlayerPrefs.SetString("side", "blue");
 		}
 		if (GUI.Button(new Rect(Screen.width /2 + Screen.width/40*3, Screen.height/3 + Screen.height/8, Screen.width/10, Screen.height/4), string.Empty, mystyle)){
-			chooseside = false;regon = true; side = "gold";PlayerPrefs.SetString(side, "gold");
+			chooseside = false;regon = true; side = "gold";PlayerPrefs.SetString("side", "gold");
 		}
 		
 		if (GUI.Button(new Rect(Screen.width / 54 * 23, Screen.height / 72 *63, Screen.width / 5, Screen.height/10), "BACK")){
@@ -77,10 +77,10 @@ public class Register : MonoBehaviour {
 					form.AddField("user",user);
 					form.AddField("password",password);
 					form.AddField("side",side);
-					WWW w = new WWW("http://www.game-server.example/register.php",form);
+					WWW w = new WWW("https://www.game-server.example/register.php",form);
 					StartCoroutine(Registering(w));
-					PlayerPrefs.SetString("u", user);
-					PlayerPrefs.SetString("p", password);
+					ObscuredPrefs.SetString("u", user);
+					ObscuredPrefs.SetString("p", password);
 					
 				}
 				} else {

@@ -117,6 +117,7 @@ public class Setgold : MonoBehaviour {
 		if(destro2>=2048&&destro2<4096)
 		{
 			rank3.spriteName="13";
+			deduc=205;
 		}
 		if(destro2>=4096&&destro2<8192)
 		{
@@ -268,6 +269,7 @@ public class Setgold : MonoBehaviour {
 		if(destro2>=2048&&destro2<4096)
 		{
 			rank3.spriteName="13";
+			deduc=205;
 		}
 		if(destro2>=4096&&destro2<8192)
 		{
@@ -287,7 +289,7 @@ public class Setgold : MonoBehaviour {
 	{
 		Debug.Log ("set win info");
 		WWWForm fom3=new WWWForm();
-		url3="http://www.game-server.example/setwin.php";
+		url3="https://www.game-server.example/setwin.php";
 		fom3.AddField("user",n);
 		fom3.AddField("destroy",m);
 		
@@ -318,6 +320,7 @@ public class Setgold : MonoBehaviour {
 		
 		user=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("id");
 		gold=g;
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("gold",gold);
 		Debug.Log ("got gold"+g);
 		gold_l.text=gold.ToString();
 		StartCoroutine(setgold(user,g));
@@ -504,7 +507,7 @@ public class Setgold : MonoBehaviour {
 		Debug.Log ("set shots");
 		Debug.Log ("set shots rocket"+r);
 		WWWForm fom55=new WWWForm();
-		url55="http://www.game-server.example/setshot.php";
+		url55="https://www.game-server.example/setshot.php";
 		fom55.AddField("user",n);
 		fom55.AddField("gun",g);
 		fom55.AddField("mgun",mg);
@@ -522,7 +525,7 @@ public class Setgold : MonoBehaviour {
 	{
 		Debug.Log ("set win info");
 		WWWForm fom3=new WWWForm();
-		url3="http://www.game-server.example/setgold.php";
+		url3="https://www.game-server.example/setgold.php";
 		fom3.AddField("user",n);
 		fom3.AddField("gold",m);
 		
@@ -534,7 +537,7 @@ public class Setgold : MonoBehaviour {
 	{
 		Debug.Log ("set win info");
 		WWWForm fom3=new WWWForm();
-		url3="http://www.game-server.example/setcry.php";
+		url3="https://www.game-server.example/setcry.php";
 		fom3.AddField("user",n);
 		fom3.AddField("cry",m);
 		WWW down3=new WWW(url3,fom3);

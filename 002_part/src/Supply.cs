@@ -128,7 +128,7 @@ void NormalDamage(Collision collision)
 					}
 					if (this.gameObject.name == ("Gold Rank 6(Clone)")) {
 						sup.Applywin (6);
-						PhotonNetwork.Instantiate ("particle5", transform.position, transform.rotation, 0);
+						PhotonNetwork.Instantiate ("particle6", transform.position, transform.rotation, 0);
 					}
 					if (this.gameObject.name == ("Gold Rank 7(Clone)")) {
 						sup.Applywin (7);
@@ -196,7 +196,7 @@ void NormalDamage(Collision collision)
 					}
 					if (this.gameObject.name == ("Blue Rank 6(Clone)")) {
 						sup.Applywin (6);
-						PhotonNetwork.Instantiate ("particle5", transform.position, transform.rotation, 0);
+						PhotonNetwork.Instantiate ("particle6", transform.position, transform.rotation, 0);
 					}
 					if (this.gameObject.name == ("Blue Rank 7(Clone)")) {
 						sup.Applywin (7);

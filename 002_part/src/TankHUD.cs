@@ -47,7 +47,7 @@ public class TankHUD : MonoBehaviour
         flashing_missle = GameObject.Find("Sprite_missle");
         flashing_gun = GameObject.Find("Sprite_gun");
         flashing_bomb = GameObject.Find("Sprite_bomb");
-        flashing_bomb_dim = GameObject.Find("Sprite_rocket_fill");
+        flashing_bomb_dim = GameObject.Find("Sprite_bomb");
     }
 
     public void rocketontrue()
@@ -96,6 +96,7 @@ public class TankHUD : MonoBehaviour
         }
         flashing_bomb.SetActive(true);
         flashing_rocket.SetActive(true);
+        flashing_rocket_dim.SetActive(true);
         flashing_gun.SetActive(true);
 
 
@@ -115,6 +116,7 @@ public class TankHUD : MonoBehaviour
         flashing_missle.SetActive(true);
         flashing_bomb.SetActive(true);
         flashing_rocket.SetActive(true);
+        flashing_rocket_dim.SetActive(true);
         (flashing_bomb.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
         (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
     }

@@ -185,7 +185,7 @@ public class UIwin : MonoBehaviour {
 		WWW down3;
 		
 		fom3 = new WWWForm();
-		url3 = "http://www.game-server.example/upgrade.php";
+		url3 = "https://www.game-server.example/upgrade.php";
 		fom3.AddField("user",n); 
 		fom3.AddField("speed",s); 
 		fom3.AddField("shield",h); 

@@ -773,7 +773,7 @@ public class WeaponLauncher : WeaponBase {
 					muz.transform.parent = transform;
 					Destroy (muz, MuzzleLifeTime);
 					if (MissileOuter.Length > 0)
-						muz.transform.parent = MissileOuter[currentOuter].transform;
+						muz.transform.parent = MissileOuter[(currentOuter + MissileOuter.Length - 1) % MissileOuter.Length].transform;
 				}
 		
 
@@ -853,8 +853,11 @@ public class WeaponLauncher : WeaponBase {
 							elapsedtime = 0;
 							timeron = true;
 							// tankhud is assigned in Start only when this object is tagged "tank",
-							// and this call has no such check.
-							tankhud.rocketontrue();
+							// so this call makes the same check.
+							if(this.gameObject.tag=="tank")
+							{
+								tankhud.rocketontrue();
+							}
 						}
 						if(stringmissile == "bullet_grenade")
 						{
@@ -965,10 +968,11 @@ public class WeaponLauncher : WeaponBase {
 						if(stringmissile == "bullet_normal")
 						{
 							// changed is raised by Applysupply2. The gun count is reread from
-							// prefs here, after the decrement at the top of Shoot.
+							// prefs here, after the decrement at the top of Shoot, so this shot's
+							// round is taken off again.
 							if(changed)
 							{
-								Ammo= CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("gun");
+								Ammo= CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("gun")-1;
 								AmmoMax= CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("mgun");
 								changed=false;
 								Debug.Log("dig prefs");
@@ -1117,12 +1121,12 @@ public class WeaponLauncher : WeaponBase {
 				}
 		
 			// The ejected casing is spawned locally, not through Photon, with a random rotation at
-			// the ShellOuter slot given by currentOuter.
+			// the ShellOuter slot given by currentOuter, wrapped to the ShellOuter count.
 			if (Shell) {
 					
 					Transform owne = transform;
 					if (ShellOuter.Length > 0) {
-						owne = ShellOuter [currentOuter];
+						owne = ShellOuter [currentOuter % ShellOuter.Length];
 					}
 					stringshell = Shell.transform.name;
 					GameObject shell = (GameObject)Instantiate (Shell, owne.position, Random.rotation);

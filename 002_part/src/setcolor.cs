@@ -76,7 +76,9 @@ public class setcolor : MonoBehaviour {
 		WWW down = new WWW(url,fom); 
 		yield return down; 
 			winteam = down.text;
-			winnum = int.Parse(winteam);
+			int parsed;
+			if(int.TryParse(winteam, out parsed))
+				winnum = parsed;
 			Debug.Log ("winmum num"+winnum);
 			setcolorf();
 			
