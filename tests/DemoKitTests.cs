@@ -87,6 +87,17 @@ public class DemoKitTests : World
 		Assert.False(crate);
 		Assert.Equal(25, tank.got);
 		Assert.Equal(3, Host.Live().Count(g => g.name == "wreck(Clone)"));
+
+		Pickup orphan = Make("orphan", typeof(Pickup)).GetComponent<Pickup>();
+		orphan.target = Player("gone", 3);
+		orphan.autoCollect = true;
+		orphan.activeDistance = 8;
+		Host.Frames(1);
+		Object.Destroy(orphan.target);
+		Host.Frames(1);
+		Vector3 left = orphan.transform.position;
+		Host.Frames(5);
+		Assert.True(orphan.transform.position == left);
 	}
 
 	class Fuel : MonoBehaviour

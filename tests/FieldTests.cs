@@ -201,9 +201,15 @@ public class FieldTests : World
 		GameObject harvester = Make("harvester", typeof(Renderer), typeof(Setcolor1));
 		Hud();
 		Room("500");
-		GameObject tank = Spawn("tank");
+		GameObject tank = Spawn("tank"), theirs = Spawn("tank");
+		foreach (PhotonView v in theirs.GetComponentsInChildren<PhotonView>()) v.ownerId = 2;
 		GameObject blue = Spawn("Blue Rank 1"), gold = Spawn("Gold Rank 1");
 		Host.Frames(1);
+		Assert.Equal("Untagged", theirs.tag);
+		Assert.Equal(100, theirs.GetComponent<DamageManager>().HP);
+		theirs.transform.Find("HeadPart/GunBase").GetComponent<PhotonView>().RPC("setgold", PhotonTargets.All, "rival");
+		Assert.Equal(new[] { "Gold", "rival" }, new[] { theirs.tag, theirs.GetComponent<setname>().name2 });
+		Assert.NotEqual(Color.blue, theirs.transform.Find("HeadPart/GunBase/GunBase2").renderer.material.color);
 
 		Transform gun = tank.transform.Find("HeadPart/GunBase");
 		Assert.Equal("Blue", tank.tag);

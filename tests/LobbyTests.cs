@@ -94,6 +94,7 @@ public class LobbyTests : World
 		Assert.True(lost.reloadbtn.activeSelf);
 		Assert.Equal("Connected to Server.", lost.nmsg.text);
 		Assert.Equal("lost", Application.loadedLevelName);
+		Assert.Equal("tank 0.9", PhotonNetwork.gameVersion);
 	}
 
 	[Fact]
@@ -288,6 +289,17 @@ public class LobbyTests : World
 		Assert.False(info.stat4.activeSelf || info.stat5.activeSelf);
 		Server.Towers["3500"] = 1;
 		Host.Seconds(31);
+		Assert.Equal("75%", percent.text);
+		Server.Towers["1500"] = 1;
+		Host.Seconds(30);
+		Assert.Equal("100%", percent.text);
+		string server = System.Environment.GetEnvironmentVariable("GAME_SERVER");
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		Host.Seconds(30);
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		Assert.Equal("100%", percent.text);
+		Server.Towers["1500"] = 2;
+		Host.Seconds(30);
 		Assert.Equal("75%", percent.text);
 	}
 

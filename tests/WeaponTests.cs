@@ -294,6 +294,11 @@ public class WeaponTests : World
 		Assert.Equal(950 - 30, hp.HP);
 		Host.Collide((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("bullet_cannon")), foe);
 		Assert.Equal(920 - 20, hp.HP);
+
+		Hold("Siege");
+		Application.LoadLevel(WorkerMenu.SceneNameMenu);
+		Host.Frames(1);
+		Assert.Equal(5, ObscuredPrefs.GetInt("damage"));
 	}
 
 	[Fact]
@@ -390,6 +395,13 @@ public class WeaponTests : World
 		Assert.False(harvester);
 		Assert.NotNull(GameObject.Find("Box(Clone)"));
 		Assert.Equal(1, Server.Towers["1500"]);
+		GameObject held = Make("harvester", typeof(PhotonView), typeof(MeshRenderer), typeof(DamageManager1), typeof(Setcolor1));
+		held.GetComponent<PhotonView>().ownerId = 2;
+		held.GetComponent<DamageManager1>().Box = box;
+		Host.Frames(1);
+		held.GetComponent<PhotonView>().RPC("Dead", PhotonTargets.All);
+		Host.Frames(2);
+		Assert.Equal(1, Host.Live().Count(g => g.name == "Box(Clone)"));
 
 		chopper.SendMessage("ApplyDamage2", 100);
 		Host.Frames(1);

@@ -49,10 +49,10 @@ public class Pickup : UnityEngine.MonoBehaviour
 	}
 	public virtual void  Update()
 	{
-		if(this.autoCollect)
+		if(this.autoCollect && this.target != null)
 		{
-			// Steering starts only once the target is inside activeDistance. Farther away, the
-			// pickup stays put.
+			// Steering starts only once the target is inside activeDistance. Farther away, or
+			// with the target gone, the pickup stays put.
 			if(UnityEngine.Vector3.Distance(this.transform.position,this.target.transform.position) < this.activeDistance)
 			{
 				this.transform.LookAt(this.target.transform.position);

@@ -88,7 +88,8 @@ public class DamageManager1 : MonoBehaviour
             GameObject dead = Instantiate(Effect, transform.position, transform.rotation) as GameObject;
         }
 
-        if (Box)
+        // Dead runs on every client; only the harvester's owner puts the networked Box in.
+        if (Box && GetComponent<PhotonView>().isMine)
         {
             PhotonNetwork.Instantiate("Box", transform.position, transform.rotation, 0);
         }

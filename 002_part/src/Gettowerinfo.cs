@@ -177,22 +177,27 @@ public class Gettowerinfo : MonoBehaviour
   WWW down = new WWW(url,fom);
   // Wait until the download is done
   yield return down;
- 
+  // A failed request keeps the towers fetched last; the refetch below still comes.
+  if (down.error == null)
+  {
    blueteam = down.text;
  Debug.Log("blue down" + blueteam);
    Debug.Log("blue team num" + blueteam.Length);
-  // Drops the final character, so "t1,t2," becomes "t1,t2" and Split yields no empty last entry.
+  // Drops the final character, so "t1,t2," becomes "t1,t2"; an empty reply, no tower, stays empty.
+  if (blueteam.Length > 0)
   blueteam = blueteam.Substring(0,blueteam.Length-1);
   Debug.Log("blue down2" + blueteam);
-   bluearray = blueteam.Split(',');
-   // Split always returns at least one element, so the count is never zero.
+   bluearray = blueteam.Split(new char[] {','}, System.StringSplitOptions.RemoveEmptyEntries);
+   // An empty reply gives no entry, so the count is zero.
    bluenum = bluearray.Length;
     Debug.Log("blue num" + bluearray.Length);
+    if (bluearray.Length > 0)
     Debug.Log("blue array 0" + bluearray[0]);
     if (bluearray.Length > 1)
     {
     Debug.Log("blue array 0" + bluearray[1]);
     }
+  }
     // Refetches both teams every 30 seconds. The string must match the method name.
     Invoke("checkcolor",30);
  }
@@ -224,18 +229,22 @@ foreach(string words in bluearray){
   WWW down2 = new WWW(url,fom2);
   // Wait until the download is done
   yield return down2;
- 
+  // A failed request keeps the towers and the share shown last.
+  if (down2.error == null)
+  {
   goldteam = down2.text;
   Debug.Log("goldteam" + goldteam);
 
  
+  if (goldteam.Length > 0)
   goldteam = goldteam.Substring(0,goldteam.Length-1);
   Debug.Log(" goldteam2" + goldteam);
-   goldarray = goldteam.Split(',');
+   goldarray = goldteam.Split(new char[] {','}, System.StringSplitOptions.RemoveEmptyEntries);
     goldnum = goldarray.Length;
      Debug.Log("goldnum" + goldnum);
      // Percent is computed one second later from whatever bluenum holds at that time.
      Invoke("sendper",1);
+  }
  }
   public void golddraw()
   {

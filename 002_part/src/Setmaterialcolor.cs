@@ -74,8 +74,9 @@ public GameObject r29;
 // Use this for initialization
 	void Start () {
 		name1 = ObscuredPrefs.GetString("name");
-		// GunBase2 and Head2 send no RPC. They colour and tag only on this client.
-		if(this.gameObject.name != "GunBase2" && this.gameObject.name != "Head2")
+		// Only the tank's owner sends its side. GunBase2 and Head2 send no RPC: they colour and tag
+		// the own tank only, on this client.
+		if(this.gameObject.name != "GunBase2" && this.gameObject.name != "Head2" && GetComponent<PhotonView>().isMine)
 		{
 		colorside = ObscuredPrefs.GetString("side");
 		// Any saved side other than "blue" or "gold" sends no RPC, so this object stays uncoloured
@@ -83,15 +84,15 @@ public GameObject r29;
 		if (colorside == "blue")
 		{
 			// AllBuffered runs setblue on every client, this one included, and keeps the call on
-			// the server so players who join later also get it. The method name in the string must
-			// match the method below.
-			GetComponent<PhotonView>().RPC("setblue", PhotonTargets.AllBuffered, null);}
+			// the server so players who join later also get it, with the owner's name. The method
+			// name in the string must match the method below.
+			GetComponent<PhotonView>().RPC("setblue", PhotonTargets.AllBuffered, name1);}
 		if (colorside == "gold")
 		{
-			GetComponent<PhotonView>().RPC("setgold", PhotonTargets.AllBuffered, null);}
+			GetComponent<PhotonView>().RPC("setgold", PhotonTargets.AllBuffered, name1);}
 		}
 
-		if (this.gameObject.name == "GunBase2" || this.gameObject.name == "Head2")
+		if ((this.gameObject.name == "GunBase2" || this.gameObject.name == "Head2") && this.transform.parent.parent.parent.GetComponent<PhotonView>().isMine)
 				{
 					colorside = ObscuredPrefs.GetString("side");
 					if (colorside == "blue") 
@@ -115,7 +116,7 @@ public GameObject r29;
 	/// string call in Start.
 	/// </summary>
 	[RPC]
-	public void setblue()
+	public void setblue(string nam)
 	{
 		// Reading renderer.material gives this object its own copy of the material, so objects
 		// that share it keep their colour.
@@ -193,13 +194,12 @@ public GameObject r29;
 				r28.renderer.material.color = Color.blue;
 				r29.renderer.material.color = Color.blue;
 
-				// name1 is read in Start from this client's own saved prefs. The RPC sends no
-				// arguments, so each client assigns its own name1 here.
-				this.transform.parent.parent.GetComponent<setname>().name2 = name1;
+				// nam is the owner's saved name, sent with the RPC.
+				this.transform.parent.parent.GetComponent<setname>().name2 = nam;
 				}
 	}
 	[RPC]
-	public void setgold()
+	public void setgold(string nam)
 	{
 		// Gold is shown with Color.yellow. The tags match setblue except for the team word.
 		this.gameObject.renderer.material.color = Color.yellow;
@@ -268,7 +268,7 @@ public GameObject r29;
 			r28.renderer.material.color = Color.yellow;
 			r29.renderer.material.color = Color.yellow;
 			
-			this.transform.parent.parent.GetComponent<setname>().name2 = name1;
+			this.transform.parent.parent.GetComponent<setname>().name2 = nam;
 		}
 	}
 	// Update is called once per frame

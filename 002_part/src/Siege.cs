@@ -45,6 +45,13 @@ public class Siege : MonoBehaviour {
 	public void siegeco(){
 		siegeclick = true;
 	}
+	// Leaving the scene in siege takes the siege bonus back out of the saved damage.
+	void OnDestroy(){
+		if(!sg)
+		{
+			ObscuredPrefs.SetInt("damage",ObscuredPrefs.GetInt("damage")-10);
+		}
+	}
 		void siegeon()
 			{
 				pa = GameObject.FindWithTag ("milabel");

@@ -527,7 +527,7 @@ yield return new WaitForSeconds (1);
 	public void reload()
 	{
         connectFailed = false;
-        PhotonNetwork.ConnectUsingSettings("0.9");
+        PhotonNetwork.ConnectUsingSettings("tank 0.9");
 		reloadbtn.SetActive(true);
 		
 	}
@@ -536,7 +536,7 @@ yield return new WaitForSeconds (1);
 	{
 
       connectFailed = false;
-        PhotonNetwork.ConnectUsingSettings("0.9");
+        PhotonNetwork.ConnectUsingSettings("tank 0.9");
 		
 		
 	}

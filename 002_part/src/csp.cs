@@ -1,12 +1,15 @@
 using UnityEngine;
 
  /// <summary>
- /// Asks the master client to spawn the carrier once this object starts.
+ /// On the master client only, asks for the carrier once this object starts, so one carrier comes
+ /// however many clients start it.
  /// </summary>
  public class csp: MonoBehaviour {
    
 	void Start () {
+	      if (PhotonNetwork.isMasterClient) {
 	      GetComponent <PhotonView> ().RPC ("carriersp", PhotonTargets.MasterClient, null);
+	      }
 	}
 	void Update () {
 	}

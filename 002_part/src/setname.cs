@@ -14,9 +14,12 @@ public class setname : MonoBehaviour {
 		name1 = ObscuredPrefs.GetString("name");
 		Debug.Log("player#################################" + name1);
 		Debug.Log("photon#################################" + PhotonNetwork.playerName);
-        // AllBuffered makes players who join later also receive this name, so every client runs
-        // setname2.
+        // Only the owner sends. AllBuffered makes players who join later also receive this name, so
+        // every client runs setname2.
+        if (GetComponent<PhotonView>().isMine)
+        {
         GetComponent<PhotonView>().RPC("setname2", PhotonTargets.AllBuffered, name1);
+        }
 	}
 
 	[RPC]public void setname2(string nam)

@@ -138,6 +138,8 @@ public static class PhotonNetwork
 	static float nextSend;
 	const float SendInterval = 0.1f;
 	public static bool automaticallySyncScene;
+	/// <summary>The version the last connection was made with.</summary>
+	public static string gameVersion { get; private set; }
 	public static PhotonPlayer player = new PhotonPlayer(1, "");
 	public static Room room { get; private set; }
 	public static bool isMasterClient { get; private set; }
@@ -146,7 +148,7 @@ public static class PhotonNetwork
 	internal static void Reset()
 	{
 		offline = false; state = PeerState.PeerCreated; lastViewId = 0; nextSend = 0; automaticallySyncScene = false;
-		player = new PhotonPlayer(1, ""); room = null; isMasterClient = false;
+		player = new PhotonPlayer(1, ""); room = null; isMasterClient = false; gameVersion = null;
 	}
 
 	public static string playerName { get { return player.name; } set { player.name = value; } }
@@ -189,6 +191,7 @@ public static class PhotonNetwork
 	public static bool ConnectUsingSettings(string gameVersion)
 	{
 		if (offline) return false;
+		PhotonNetwork.gameVersion = gameVersion;
 		state = PeerState.Connecting;
 		Host.Later(() =>
 		{
