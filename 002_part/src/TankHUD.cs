@@ -142,6 +142,7 @@ public class TankHUD : MonoBehaviour
         }
         flashing_missle.SetActive(true);
         flashing_rocket.SetActive(true);
+        flashing_rocket_dim.SetActive(true);
         flashing_gun.SetActive(true);
         (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
     }

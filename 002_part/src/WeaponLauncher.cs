@@ -1229,7 +1229,7 @@ IEnumerator Rereload()
 				muz.transform.parent = transform;
 				Destroy (muz, MuzzleLifeTime);
 				if (MissileOuter.Length > 0)
-					muz.transform.parent = MissileOuter[currentOuter].transform;
+					muz.transform.parent = MissileOuter[(currentOuter + MissileOuter.Length - 1) % MissileOuter.Length].transform;
 			}
 			
 			
