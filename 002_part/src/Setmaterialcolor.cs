@@ -1,7 +1,7 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 /// <summary>
-/// Colours a tank's parts and tags it by the team saved in prefs, sharing the colour with all
+/// Colours a tank's parts and tags it by its owner's saved team, sharing the colour with all
 /// clients through Photon.
 /// </summary>
 public class Setmaterialcolor : MonoBehaviour {
