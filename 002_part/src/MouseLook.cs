@@ -40,10 +40,10 @@ public class MouseLook: MonoBehaviour {
     }
     else if (axes == RotationAxes.MouseX)
     {
-      float z = (CFInput.GetAxis("Mouse X") * sensitivityX);
-      z = z + (CFInput.GetAxis("Mouse X2") * sensitivityX * 0.3f);
+      float deltaX = (CFInput.GetAxis("Mouse X") * sensitivityX);
+      deltaX = deltaX + (CFInput.GetAxis("Mouse X2") * sensitivityX * 0.3f);
       // Incremental rotation, so yaw here is never clamped.
-      transform.Rotate(0, z, 0);
+      transform.Rotate(0, deltaX, 0);
 
       
 

@@ -8,7 +8,7 @@ public class Siege : MonoBehaviour {
 	public int damagei;
 	public UILabel dama;
 	private float damagef;
-	private float damageiF;
+	private float shownDamage;
 	public bool siegeclick;
 	public bool sg = true;
 	// Use this for initialization
@@ -55,35 +55,35 @@ public class Siege : MonoBehaviour {
 		void siegeon()
 			{
 				pa = GameObject.FindWithTag ("milabel");
-				UIwin widget = ((UIwin)pa.GetComponent(typeof (UIwin)));
+				UIwin widget = pa.GetComponent<UIwin>();
 				siegefoot.SetActive(true);
 				damagei = ObscuredPrefs.GetInt("damage");
 				Debug.Log ("called damage" + damagei);
-				damagef = damagei*1.000f+10;
+				damagef = damagei+10f;
 				Debug.Log ("added damage" + damagei);
 				damagei = damagei+10;
 				Debug.Log ("added f damage" + damagei);
-				damageiF = 10000*(1+(damagef)/10);
+				shownDamage = 10000*(1+(damagef)/10);
 				Debug.Log ("showed damage" + damagei);
-				widget.showdam(damageiF);
+				widget.showdam(shownDamage);
 				ObscuredPrefs.SetInt("damage",damagei);
-				TankMover pa2 = ((TankMover)ma.GetComponent(typeof (TankMover)));
-				pa2.sg = true;
+				TankMover mover = ma.GetComponent<TankMover>();
+				mover.sg = true;
 					
 			}
 			void siegeoff()
 			{
 					pa = GameObject.FindWithTag ("milabel");
-				UIwin widget = ((UIwin)pa.GetComponent(typeof (UIwin)));
+				UIwin widget = pa.GetComponent<UIwin>();
 				siegefoot.SetActive(false);
 				damagei = ObscuredPrefs.GetInt("damage");
-				damagef = damagei*1.000f-10;
+				damagef = damagei-10f;
 				damagei = damagei-10;
-				damageiF = 10000*(1+(damagef)/10);
+				shownDamage = 10000*(1+(damagef)/10);
 				Debug.Log ("damage" + damagei);
-				widget.showdam(damageiF);
+				widget.showdam(shownDamage);
 				ObscuredPrefs.SetInt("damage",damagei);
-				TankMover pa2 = ((TankMover)ma.GetComponent(typeof (TankMover)));
-				pa2.sg = false;
+				TankMover mover = ma.GetComponent<TankMover>();
+				mover.sg = false;
 			}
 }

@@ -73,17 +73,17 @@ public class TankHUD : MonoBehaviour
                 onoff = !onoff;
                 flashing_rocket_dim.SetActive(onoff);
                 if (onoff == true)
-                    (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+                    flashing_rocket.GetComponent<UISprite>().enabled = true;
                 else
-                    (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = false;
+                    flashing_rocket.GetComponent<UISprite>().enabled = false;
             }
             else
-                (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+                flashing_rocket.GetComponent<UISprite>().enabled = true;
         }
         flashing_missle.SetActive(true);
         flashing_gun.SetActive(true);
         flashing_bomb.SetActive(true);
-        (flashing_bomb.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+        flashing_bomb.GetComponent<UISprite>().enabled = true;
 
     }
     private void missle_flash()
@@ -100,8 +100,8 @@ public class TankHUD : MonoBehaviour
         flashing_gun.SetActive(true);
 
 
-        (flashing_bomb.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
-        (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+        flashing_bomb.GetComponent<UISprite>().enabled = true;
+        flashing_rocket.GetComponent<UISprite>().enabled = true;
     }
  
     private void gun_flash()
@@ -117,8 +117,8 @@ public class TankHUD : MonoBehaviour
         flashing_bomb.SetActive(true);
         flashing_rocket.SetActive(true);
         flashing_rocket_dim.SetActive(true);
-        (flashing_bomb.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
-        (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+        flashing_bomb.GetComponent<UISprite>().enabled = true;
+        flashing_rocket.GetComponent<UISprite>().enabled = true;
     }
     /// <summary>
     /// Same pattern as rocket_flash, also gated by rocketon.
@@ -133,18 +133,18 @@ public class TankHUD : MonoBehaviour
                 onoff = !onoff;
                 flashing_bomb_dim.SetActive(onoff);
                 if (onoff == true)
-                    (flashing_bomb.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+                    flashing_bomb.GetComponent<UISprite>().enabled = true;
                 else
-                    (flashing_bomb.GetComponent(typeof(UISprite)) as UISprite).enabled = false;
+                    flashing_bomb.GetComponent<UISprite>().enabled = false;
             }
             else
-                (flashing_bomb.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+                flashing_bomb.GetComponent<UISprite>().enabled = true;
         }
         flashing_missle.SetActive(true);
         flashing_rocket.SetActive(true);
         flashing_rocket_dim.SetActive(true);
         flashing_gun.SetActive(true);
-        (flashing_rocket.GetComponent(typeof(UISprite)) as UISprite).enabled = true;
+        flashing_rocket.GetComponent<UISprite>().enabled = true;
     }
 
 

@@ -309,7 +309,7 @@ public class WeaponLauncher : WeaponBase {
 		if(timeron == true)
 			{
 				
-				if (elapsedtime < (FireRate*1)) 
+				if (elapsedtime < FireRate) 
 				{
 					elapsedtime += Time.deltaTime;
 					if(Missile.transform.name=="bullet_rocket")
@@ -317,7 +317,7 @@ public class WeaponLauncher : WeaponBase {
 							rocketfill.fillAmount=(elapsedtime/FireRate);
 						// The last frame usually overshoots FireRate, so the fill is pinned at
 						// exactly 1 before the cooldown ends.
-						if (elapsedtime >= (FireRate*1)) {
+						if (elapsedtime >= FireRate) {
 							rocketfill.fillAmount=1;
 							timeron = false;
 								if(this.gameObject.tag=="tank")
@@ -333,7 +333,7 @@ public class WeaponLauncher : WeaponBase {
 					if(Missile.transform.name=="bullet_cannon")
 						{
 							bombfill.fillAmount=(elapsedtime/FireRate);
-						if (elapsedtime >= (FireRate*1)) {
+						if (elapsedtime >= FireRate) {
 							bombfill.fillAmount=1;
 							timeron = false;
 								if(this.gameObject.tag=="tank")
@@ -348,7 +348,7 @@ public class WeaponLauncher : WeaponBase {
 
 		
 				// The types without a fill sprite end their cooldown here.
-				if (elapsedtime >= (FireRate*1)) {
+				if (elapsedtime >= FireRate) {
 					timeron = false;
 					
 
@@ -398,7 +398,7 @@ public class WeaponLauncher : WeaponBase {
 				{
 					if (GameObject.FindGameObjectsWithTag(TargetTag[i]).Length > 0) //search targettag array list if something is in targettag
 					{
-						GameObject[] tracket = GameObject.FindGameObjectsWithTag(TargetTag[i]); // put those to tracked array list
+						GameObject[] tracked = GameObject.FindGameObjectsWithTag(TargetTag[i]); // put those to tracked array list
 						float nearest = int.MaxValue;
 						//first check: if aiming target is same as targettag array list get that directly
 						if(AimObject != null && AimObject.tag == TargetTag[i])
@@ -415,17 +415,17 @@ public class WeaponLauncher : WeaponBase {
 						}
 						else // set nearest aim to target
 						{
-							for(int j=0;j<tracket.Length;j++)
+							for(int j=0;j<tracked.Length;j++)
 							{
-								if(tracket[j] )
+								if(tracked[j] )
 								{
-									Vector3 dir = (tracket[j].transform.position - transform.position).normalized;
+									Vector3 dir = (tracked[j].transform.position - transform.position).normalized;
 									float direction = Vector3.Dot(dir, transform.forward);
-									float distance = Vector3.Distance(tracket[j].transform.position  ,transform.position);
+									float distance = Vector3.Distance(tracked[j].transform.position  ,transform.position);
 									if(direction >= AimDirection && DistanceLock > distance && nearest > distance && (timetolockcount + TimeToLock) < Time.time)
 									{
 										nearest = distance;
-										target = tracket[j];
+										target = tracked[j];
 									}
 								}
 							}
@@ -555,20 +555,20 @@ public class WeaponLauncher : WeaponBase {
 						// as well.
 						if (GameObject.FindGameObjectsWithTag(TargetTag[i]).Length > 0) //if there are target
 						{
-							GameObject[] tracket = GameObject.FindGameObjectsWithTag(TargetTag[i]); // add array
-							for(int j=0;j<tracket.Length;j++)
+							GameObject[] tracked = GameObject.FindGameObjectsWithTag(TargetTag[i]); // add array
+							for(int j=0;j<tracked.Length;j++)
 							{
-								if(tracket[j] )
+								if(tracked[j] )
 								{
-									Vector3 dir = (tracket[j].transform.position - transform.position).normalized;
+									Vector3 dir = (tracked[j].transform.position - transform.position).normalized;
 									float direction = Vector3.Dot(dir, transform.forward);
 									if(direction >= AimDirection)
 									{
-										float distance = Vector3.Distance(tracket[j].transform.position  ,transform.position);
+										float distance = Vector3.Distance(tracked[j].transform.position  ,transform.position);
 										if(DistanceLock > distance)
 										{
 
-											DrawTargetLockon(tracket[j].transform,false);
+											DrawTargetLockon(tracked[j].transform,false);
 										}
 									}
 								}
@@ -808,9 +808,9 @@ public class WeaponLauncher : WeaponBase {
 							// When sg is false, the projectile is sent "maincamera".
 							if(parent.gameObject.name == "tank(Clone)")
 								{
-									Siege testscript = (Siege)SG.GetComponent(typeof(Siege));
-									Debug.Log("sg+++++++++++++++++++++++++++++++++++++++"+testscript.sg);
-									if(testscript.sg==false)
+									Siege siege = SG.GetComponent<Siege>();
+									Debug.Log("sg+++++++++++++++++++++++++++++++++++++++"+siege.sg);
+									if(siege.sg==false)
 									{
 										projectile.SendMessage("maincamera");
 									}
@@ -1071,9 +1071,9 @@ public class WeaponLauncher : WeaponBase {
 
 							if(parent.gameObject.name == "tank(Clone)")
 								{
-									Siege testscript = (Siege)SG.GetComponent(typeof(Siege));
-									Debug.Log("sg+++++++++++++++++++++++++++++++++++++++"+testscript.sg);
-									if(testscript.sg==false)
+									Siege siege = SG.GetComponent<Siege>();
+									Debug.Log("sg+++++++++++++++++++++++++++++++++++++++"+siege.sg);
+									if(siege.sg==false)
 									{
 										projectile1.SendMessage("maincamera");
 									}
@@ -1124,15 +1124,15 @@ public class WeaponLauncher : WeaponBase {
 			// the ShellOuter slot given by currentOuter, wrapped to the ShellOuter count.
 			if (Shell) {
 					
-					Transform owne = transform;
+					Transform outer = transform;
 					if (ShellOuter.Length > 0) {
-						owne = ShellOuter [currentOuter % ShellOuter.Length];
+						outer = ShellOuter [currentOuter % ShellOuter.Length];
 					}
 					stringshell = Shell.transform.name;
-					GameObject shell = (GameObject)Instantiate (Shell, owne.position, Random.rotation);
+					GameObject shell = (GameObject)Instantiate (Shell, outer.position, Random.rotation);
 					Destroy (shell.gameObject, ShellLifeTime);
 					if (shell.rigidbody) {
-						shell.rigidbody.AddForce (owne.forward * ShellOutForce);
+						shell.rigidbody.AddForce (outer.forward * ShellOutForce);
 					}
 		}
 		
@@ -1203,11 +1203,11 @@ IEnumerator Rereload()
 			torqueTemp = TorqueSpeedAxis;
 			Ammo--;
 			
-			Vector3 spawnposp = transform.position;
-			Quaternion spawnrotp = transform.rotation;
+			Vector3 spawnPos = transform.position;
+			Quaternion spawnRot = transform.rotation;
 			if (MissileOuter.Length > 0) {
-				spawnrotp = MissileOuter [currentOuter].transform.rotation;
-				spawnposp = MissileOuter [currentOuter].transform.position;
+				spawnRot = MissileOuter [currentOuter].transform.rotation;
+				spawnPos = MissileOuter [currentOuter].transform.position;
 			}
 			
 
@@ -1225,7 +1225,7 @@ IEnumerator Rereload()
 			
 			if (Muzzle) 
 			{
-				GameObject muz = (GameObject)Instantiate (Muzzle, spawnposp, spawnrotp); // variable for muzzle flash relation with outter
+				GameObject muz = (GameObject)Instantiate (Muzzle, spawnPos, spawnRot); // variable for muzzle flash relation with outter
 				muz.transform.parent = transform;
 				Destroy (muz, MuzzleLifeTime);
 				if (MissileOuter.Length > 0)
@@ -1244,7 +1244,7 @@ IEnumerator Rereload()
 					if(stringmissile == "bullet_cannon")
 					{
 
-						GameObject shell1 = (GameObject)Instantiate (bullet_cannon, spawnposp, spawnrotp);
+						GameObject shell1 = (GameObject)Instantiate (bullet_cannon, spawnPos, spawnRot);
 						DamageBase projectile1 = shell1.GetComponent<DamageBase> ();
 						
 						if (projectile1) {
@@ -1273,7 +1273,7 @@ IEnumerator Rereload()
 					if(stringmissile == "bullet_grenade")
 					{
 						
-						GameObject shell1 = (GameObject)Instantiate (bullet_grenade, spawnposp, spawnrotp);
+						GameObject shell1 = (GameObject)Instantiate (bullet_grenade, spawnPos, spawnRot);
 						DamageBase projectile1 = shell1.GetComponent<DamageBase> ();
 						
 						if (projectile1) {
@@ -1302,7 +1302,7 @@ IEnumerator Rereload()
 					
 					if(stringmissile == "bullet_minirocket")
 					{
-						GameObject shell1 = (GameObject)Instantiate (bullet_minirocket, spawnposp, spawnrotp);
+						GameObject shell1 = (GameObject)Instantiate (bullet_minirocket, spawnPos, spawnRot);
 						DamageBase projectile1 = shell1.GetComponent<DamageBase> ();
 						
 						if (projectile1) {
@@ -1332,7 +1332,7 @@ IEnumerator Rereload()
 					if(stringmissile == "bullet_Naparm")
 					{
 						
-						GameObject shell1 = (GameObject)Instantiate (bullet_Naparm, spawnposp, spawnrotp);
+						GameObject shell1 = (GameObject)Instantiate (bullet_Naparm, spawnPos, spawnRot);
 						DamageBase projectile1 = shell1.GetComponent<DamageBase> ();
 						
 						if (projectile1) {
@@ -1361,7 +1361,7 @@ IEnumerator Rereload()
 					if(stringmissile == "bullet_normal 1")
 					{
 						
-						GameObject shell1 = (GameObject)Instantiate (bullet_normal, spawnposp, spawnrotp);
+						GameObject shell1 = (GameObject)Instantiate (bullet_normal, spawnPos, spawnRot);
 						DamageBase projectile1 = shell1.GetComponent<DamageBase> ();
 						
 						if (projectile1) {
@@ -1390,7 +1390,7 @@ IEnumerator Rereload()
 					if(stringmissile == "bullet_ray")
 					{
 						
-						GameObject shell1 = (GameObject)Instantiate (bullet_ray, spawnposp, spawnrotp);
+						GameObject shell1 = (GameObject)Instantiate (bullet_ray, spawnPos, spawnRot);
 						DamageBase projectile1 = shell1.GetComponent<DamageBase> ();
 						
 						if (projectile1) {
@@ -1419,7 +1419,7 @@ IEnumerator Rereload()
 					if(stringmissile == "bullet_rocket 1")
 					{
 						
-						GameObject shell1 = (GameObject)Instantiate (bullet_rocket, spawnposp, spawnrotp);
+						GameObject shell1 = (GameObject)Instantiate (bullet_rocket, spawnPos, spawnRot);
 						DamageBase projectile1 = shell1.GetComponent<DamageBase> ();
 						
 						if (projectile1) {
@@ -1451,15 +1451,15 @@ IEnumerator Rereload()
 			
 			if (Shell) {
 				
-				Transform owne = transform;
+				Transform outer = transform;
 				if (ShellOuter.Length > 0) {
-					owne = ShellOuter[currentOuter];
+					outer = ShellOuter[currentOuter];
 				}
 				stringshell = Shell.transform.name;
-				GameObject shell = (GameObject)Instantiate (Shell, owne.position, Random.rotation);
+				GameObject shell = (GameObject)Instantiate (Shell, outer.position, Random.rotation);
 				Destroy (shell.gameObject, ShellLifeTime);
 				if (shell.rigidbody) {
-					shell.rigidbody.AddForce (owne.forward * ShellOutForce);
+					shell.rigidbody.AddForce (outer.forward * ShellOutForce);
 				}
 				
 				
