@@ -18,9 +18,9 @@ public class Gettowerinfo : MonoBehaviour
   public GameObject btt2;
   private int bluenum;
   private int goldnum;
-  private float dev;
-  private float dev2;
-  private int idev;
+  private float percent;
+  private float fraction;
+  private int wholePercent;
   private string[] blue;
   public string[] bluearray;
   public string[] goldarray;
@@ -143,27 +143,27 @@ public class Gettowerinfo : MonoBehaviour
      if (side == "blue")
      {
        // The 1.0f forces float division. For example, 3 blue and 1 gold gives 3/4*100 = 75.
-       dev = (bluenum * 1.0f)/( bluenum + goldnum) * 100;
+       percent = (bluenum * 1.0f)/( bluenum + goldnum) * 100;
     ObscuredPrefs.SetString("go","go");
-     ObscuredPrefs.SetFloat("occu",dev);
+     ObscuredPrefs.SetFloat("occu",percent);
 
      }
-     // If side is neither value, dev keeps its previous value and that is what gets sent.
+     // If side is neither value, percent keeps its previous value and that is what gets sent.
      if (side == "gold")
      {
       
-      dev = (goldnum * 1.0f)/( bluenum + goldnum) * 100;
+      percent = (goldnum * 1.0f)/( bluenum + goldnum) * 100;
 
      ObscuredPrefs.SetString("go","go");
-     ObscuredPrefs.SetFloat("occu",dev);
+     ObscuredPrefs.SetFloat("occu",percent);
      }
-    dev2 = (dev/100);
+    fraction = (percent/100);
 
-    Debug.Log("percent"+dev2);
+    Debug.Log("percent"+fraction);
      GUIMgr gm = Guitarget.GetComponent<GUIMgr>();
      // Rounds down, so 66.7 is shown as 66.
-     idev = Mathf.FloorToInt(dev);
-     gm.Percent(idev); 
+     wholePercent = Mathf.FloorToInt(percent);
+     gm.Percent(wholePercent); 
       
   }
 
@@ -211,8 +211,8 @@ foreach(string words in bluearray){
          if (btt) 
          {
         btt2 = btt.transform.FindChild("colour").gameObject;  
-        (btt2.GetComponent(typeof(setcolor)) as setcolor).winnum = 1;
-        (btt2.GetComponent(typeof(setcolor)) as setcolor).setcolorf();
+        btt2.GetComponent<setcolor>().winnum = 1;
+        btt2.GetComponent<setcolor>().setcolorf();
          }
   }
  
@@ -255,8 +255,8 @@ foreach(string words in bluearray){
         if (btt) 
          {
         btt2 = btt.transform.FindChild("colour").gameObject;  
-        (btt2.GetComponent(typeof(setcolor)) as setcolor).winnum = 2;
-        (btt2.GetComponent(typeof(setcolor)) as setcolor).setcolorf();
+        btt2.GetComponent<setcolor>().winnum = 2;
+        btt2.GetComponent<setcolor>().setcolorf();
          }
 
   }

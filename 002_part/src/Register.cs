@@ -18,7 +18,7 @@ public class Register : MonoBehaviour {
 	string password = "password";
 	// add a message label
 	string message = string.Empty;
-	string email = "password";
+	string passwordAgain = "password";
 	string nick = string.Empty;
 	string password2 = "password";
 	public bool chooseside = true;
@@ -60,7 +60,7 @@ public class Register : MonoBehaviour {
 			
 			user = GUI.TextField(new Rect(Screen.width/2, Screen.height / 72 * 29, Screen.width/32*7, Screen.height/10), user, registyle);
 			password = GUI.TextField(new Rect(Screen.width/2, Screen.height / 72 * 39, Screen.width/32*7, Screen.height/10), password , registyle);
-			email = GUI.TextField(new Rect(Screen.width/2, Screen.height / 72 * 49, Screen.width/32 *7, Screen.height/10), email,registyle);
+			passwordAgain = GUI.TextField(new Rect(Screen.width/2, Screen.height / 72 * 49, Screen.width/32 *7, Screen.height/10), passwordAgain,registyle);
 			if (GUI.Button(new Rect(Screen.width / 54 * 17, Screen.height / 72  * 63, Screen.width / 5, Screen.height/10),"BACK")){
 				regon = false;
 				chooseside = true;
@@ -68,8 +68,8 @@ public class Register : MonoBehaviour {
 			
 			if (GUI.Button(new Rect(Screen.width / 54 *30, Screen.height / 72 *63 , Screen.width / 5, Screen.height/10), "REGISTER")){
 				message = string.Empty;
-				if (password == email){
-					if (user == string.Empty || password == string.Empty || email == string.Empty) {
+				if (password == passwordAgain){
+					if (user == string.Empty || password == string.Empty || passwordAgain == string.Empty) {
 					message += "Enter your information \n";
 					}
 				else {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class SNum : MonoBehaviour {
 	public UILabel num;
 
-	public void numreoprt (int n) {
+	public void numreport (int n) {
 		num.text = n.ToString();
 	}
 }

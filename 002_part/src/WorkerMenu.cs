@@ -101,16 +101,16 @@ public void pauseyes(){
 
 void OnApplicationFocus(bool focus)
 {
- string nopauseing = PlayerPrefs.GetString("nopause");
+ string noPause = PlayerPrefs.GetString("nopause");
    // Only reloads on regaining focus when pausing is enabled both in this instance and in the
    // stored "nopause" flag, so an ad shown after pauseno() does not trigger a reboot.
-   if(focus&&pausepause&&nopauseing!="no")
+   if(focus&&pausepause&&noPause!="no")
    {
 Debug.Log("paused&&&&&&&"+pausepause);
           // The object tagged "uiui" is destroyed before the level change, here and in the other
           // exits to "lost".
-          GameObject kankan= GameObject.FindGameObjectWithTag("uiui");
-            Destroy (kankan);
+          GameObject ui= GameObject.FindGameObjectWithTag("uiui");
+            Destroy (ui);
 
     PhotonNetwork.LoadLevel("reboot");
  
@@ -170,9 +170,9 @@ public void check(){
   Instantiate (fire1,fullroom.transform.position, Quaternion.identity) ;
     }
 
-var lable = GameObject.Find(a.name) ;
-	SNum lbs= (SNum)lable.GetComponent (typeof(SNum));
-	lbs.numreoprt (a.playerCount);
+var tower = GameObject.Find(a.name) ;
+	SNum countLabel= tower.GetComponent<SNum>();
+	countLabel.numreport (a.playerCount);
 	
 	
    
@@ -205,8 +205,8 @@ public void OnGUI ()
 		if (connectFailed)
 		{
 			nmsg.text ="Connection failed. Check setup and use Setup Wizard to fix configuration. do awake again";
-		     GameObject kankan= GameObject.FindGameObjectWithTag("uiui");
-               Destroy (kankan);
+		     GameObject ui= GameObject.FindGameObjectWithTag("uiui");
+               Destroy (ui);
  PhotonNetwork.LoadLevel ("lost");
 		}
 
@@ -364,8 +364,8 @@ StartCoroutine(cleanroom());
 
 public void OnDisconnectedFromPhoton ()
     {
-    GameObject kankan= GameObject.FindGameObjectWithTag("uiui");
-            Destroy (kankan);
+    GameObject ui= GameObject.FindGameObjectWithTag("uiui");
+            Destroy (ui);
     PhotonNetwork.LoadLevel("lost");
 
     }
@@ -385,8 +385,8 @@ public void OnDisconnectedFromPhoton ()
          roomName=collision.gameObject.name;
          GameObject col =collision.gameObject.transform.FindChild("colour").gameObject; 
          if(col!=null){
-         int ik=col.GetComponent<setcolor>().winnum;
-         PlayerPrefs.SetInt("tower color",ik);
+         int towerColor=col.GetComponent<setcolor>().winnum;
+         PlayerPrefs.SetInt("tower color",towerColor);
          }
 
          
@@ -410,11 +410,11 @@ public void OnDisconnectedFromPhoton ()
      Debug.Log("wait called"+roomName);
       // Difficulty goes in bands of 1000: 0–999 is level 1 and 3000–3999 is level 4; 4000 and
       // above leave the label unchanged.
-      var roomi=int.Parse(roomName);
-     if(roomi<1000){difflevel.text="A.I. Diffense Level 1";}
- if(roomi<2000&&roomi>=1000){difflevel.text="A.I. Diffense Level 2";}
-   if(roomi<3000&&roomi>=2000){difflevel.text="A.I. Diffense Level 3";}
-      if(roomi<4000&&roomi>=3000){difflevel.text="A.I. Diffense Level 4";}
+      var roomNumber=int.Parse(roomName);
+     if(roomNumber<1000){difflevel.text="A.I. Diffense Level 1";}
+ if(roomNumber<2000&&roomNumber>=1000){difflevel.text="A.I. Diffense Level 2";}
+   if(roomNumber<3000&&roomNumber>=2000){difflevel.text="A.I. Diffense Level 3";}
+      if(roomNumber<4000&&roomNumber>=3000){difflevel.text="A.I. Diffense Level 4";}
      // noroom stays true only when the room list is empty, and then both counts show "empty".
      foreach (RoomInfo game in PhotonNetwork.GetRoomList()){
 
@@ -544,12 +544,11 @@ yield return new WaitForSeconds (1);
 
 	public void createorjoin(){
     Debug.Log("create called###############################");
-  string RoomNameIn = roomName;
-     int n = int.Parse(RoomNameIn);
+     int roomNumber = int.Parse(roomName);
 
        // Names of 10000 and above create an offline room; lower names create an online room of 6
        // players.
-       if(n>=10000){
+       if(roomNumber>=10000){
 		        PhotonNetwork.Disconnect ();
 		        PhotonNetwork.offlineMode = true;
 		        PhotonNetwork.CreateRoom(roomName);
