@@ -8,7 +8,7 @@ public class Siege : MonoBehaviour {
 	public int damagei;
 	public UILabel dama;
 	private float damagef;
-	private float shownDamage;
+	private float damageiF;
 	public bool siegeclick;
 	public bool sg = true;
 	// Use this for initialization
@@ -63,9 +63,9 @@ public class Siege : MonoBehaviour {
 				Debug.Log ("added damage" + damagei);
 				damagei = damagei+10;
 				Debug.Log ("added f damage" + damagei);
-				shownDamage = 10000*(1+(damagef)/10);
+				damageiF = 10000*(1+(damagef)/10);
 				Debug.Log ("showed damage" + damagei);
-				widget.showdam(shownDamage);
+				widget.showdam(damageiF);
 				ObscuredPrefs.SetInt("damage",damagei);
 				TankMover mover = ma.GetComponent<TankMover>();
 				mover.sg = true;
@@ -79,9 +79,9 @@ public class Siege : MonoBehaviour {
 				damagei = ObscuredPrefs.GetInt("damage");
 				damagef = damagei-10f;
 				damagei = damagei-10;
-				shownDamage = 10000*(1+(damagef)/10);
+				damageiF = 10000*(1+(damagef)/10);
 				Debug.Log ("damage" + damagei);
-				widget.showdam(shownDamage);
+				widget.showdam(damageiF);
 				ObscuredPrefs.SetInt("damage",damagei);
 				TankMover mover = ma.GetComponent<TankMover>();
 				mover.sg = false;
