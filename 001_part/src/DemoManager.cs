@@ -50,21 +50,21 @@ public class DemoManager : MonoBehaviour
 
 		if ((moveDirection == "forward"))
 		{
-			((TankControls)tank2.GetComponent(typeof(TankControls))).PlayTrackWheelsAnimation(1);
+			tank2.GetComponent<TankControls>().PlayTrackWheelsAnimation(1);
 			GetComponent<AudioSource>().volume = 1f;
 		}
 
 		if ((moveDirection == "backward"))
 		{
 			GetComponent<AudioSource>().volume = 1f;
-			((TankControls)tank2.GetComponent(typeof(TankControls))).PlayTrackWheelsAnimation(-1);
+			tank2.GetComponent<TankControls>().PlayTrackWheelsAnimation(-1);
 		}
 
 		// Only an axis of exactly zero counts as stopped; idling drops the engine sound to 0.6.
 		if ((moveDirection == "stop"))
 		{
 			GetComponent<AudioSource>().volume = 0.6f;
-			((TankControls)tank2.GetComponent(typeof(TankControls))).PlayTrackWheelsAnimation(0);
+			tank2.GetComponent<TankControls>().PlayTrackWheelsAnimation(0);
 		}
 	}
 

@@ -29,7 +29,7 @@ public class Pickup : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.GameObject[] allPlayers = UnityEngine.GameObject.FindGameObjectsWithTag("Player");
 		UnityEngine.GameObject best = null;
-		for(int i = 0;i < (((System.Array)allPlayers).Length);i++)
+		for(int i = 0;i < allPlayers.Length;i++)
 		{
 			if(best == null)
 			{
@@ -89,8 +89,7 @@ public class Pickup : UnityEngine.MonoBehaviour
 		// Runs on every destruction, including expiry and gathering.
 		if(this.wreck != null)
 		{
-			UnityEngine.GameObject clone;
-			clone = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(this.wreck,this.transform.position,this.transform.rotation)));
+			UnityEngine.Object.Instantiate(this.wreck,this.transform.position,this.transform.rotation);
 		}
 	}
 	public virtual void  Main()

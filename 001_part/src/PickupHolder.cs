@@ -87,10 +87,10 @@ public class PickupHolder : UnityEngine.MonoBehaviour
 			{
 				// The integer Range excludes its upper bound, so for a non-empty array the index
 				// already lies in 0..Length-1.
-				this.emitNextIndex = UnityEngine.Random.Range(0,(((System.Array)this.pickups).Length));
-				if(this.emitNextIndex >= (((System.Array)this.pickups).Length))
+				this.emitNextIndex = UnityEngine.Random.Range(0,this.pickups.Length);
+				if(this.emitNextIndex >= this.pickups.Length)
 				{
-					this.emitNextIndex = (((System.Array)this.pickups).Length) - 1;
+					this.emitNextIndex = this.pickups.Length - 1;
 				}
 				if(this.emitNextIndex < 0)
 				{
@@ -112,8 +112,7 @@ public class PickupHolder : UnityEngine.MonoBehaviour
 			this.EmittPickups();
 			if(this.wreck != null)
 			{
-				UnityEngine.GameObject clone;
-				clone = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(this.wreck,this.transform.position,this.transform.rotation)));
+				UnityEngine.Object.Instantiate(this.wreck,this.transform.position,this.transform.rotation);
 			}
 		}
 	}

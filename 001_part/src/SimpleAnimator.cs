@@ -45,7 +45,7 @@ public class SimpleAnimator : UnityEngine.MonoBehaviour
 					}
 					else
 					{
-						if(this.currentMovement < (((System.Array)this.movements).Length) - 1)
+						if(this.currentMovement < this.movements.Length - 1)
 						{
 							this.ChangeMovement(this.currentMovement + 1);
 						}

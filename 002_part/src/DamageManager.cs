@@ -75,7 +75,7 @@ public class DamageManager : MonoBehaviour
 
 	WeaponLauncher[] launchers()
 	{
-		return ((WeaponController)GetComponentInChildren(typeof(WeaponController))).WeaponLists;
+		return GetComponentInChildren<WeaponController>().WeaponLists;
 	}
 	WeaponLauncher launcher(string missile)
 	{

@@ -85,7 +85,7 @@ public class DamageManager1 : MonoBehaviour
         
         if (Effect)
         {
-            GameObject dead = Instantiate(Effect, transform.position, transform.rotation) as GameObject;
+            Instantiate(Effect, transform.position, transform.rotation);
         }
 
         // Dead runs on every client; only the harvester's owner puts the networked Box in.
@@ -118,7 +118,7 @@ public class DamageManager1 : MonoBehaviour
 
         if (Effect)
         {
-            GameObject dead = Instantiate(Effect, transform.position, transform.rotation) as GameObject;
+            Instantiate(Effect, transform.position, transform.rotation);
         }
 
 

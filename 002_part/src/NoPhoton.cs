@@ -12,6 +12,5 @@ public class NoPhoton : MonoBehaviour
 	    // Clear the flag before called() so movement starts offline.
 	    move.photon = false;
 	    move.called();
-	    Firong f = GetComponent<Firong>();
 	}
 }

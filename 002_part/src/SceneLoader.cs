@@ -53,7 +53,7 @@ public class SceneLoader : MonoBehaviour
 
     private void UpdateLoadingScreenAtStart()
     {
-        loadingScreen = FindObjectOfType<LoadingScreen>() as LoadingScreen;
+        loadingScreen = FindObjectOfType<LoadingScreen>();
         if (loadingScreen == null)
         {
             Debug.LogError("An instance of *LoadingScreen* does not exist! Level must be loaded via SceneLoad.LoadLevel() (script removed)");

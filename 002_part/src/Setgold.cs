@@ -152,9 +152,9 @@ public class Setgold : MonoBehaviour {
 			runaway.SetActive(true);
 		}
 		
-		string f=PlayerPrefs.GetString("first");
+		string first=PlayerPrefs.GetString("first");
 		
-		if(f=="ok")
+		if(first=="ok")
 		{
 			rocket=5;
 			missle=10;
@@ -180,12 +180,12 @@ public class Setgold : MonoBehaviour {
 		}
 		
 		setlabel();
-		string co = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("check_fight");
-		Debug.Log ("check______________"+co);
-		if(co == "fought")
+		string checkFight = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("check_fight");
+		Debug.Log ("check______________"+checkFight);
+		if(checkFight == "fought")
 		{
 			setshots ();
-			Debug.Log ("check____setchot___"+co);
+			Debug.Log ("check____setchot___"+checkFight);
 		}
 	}
 	public string runor2;

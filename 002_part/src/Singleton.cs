@@ -6,19 +6,19 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 	{
 		get 
 		{
-			if(Singleton<T>.instance == null) 
+			if(instance == null) 
 			{
-				Singleton<T>.instance = FindObjectOfType(
+				instance = FindObjectOfType(
 					typeof(T)
 				) as T;
 				
-				if(Singleton<T>.instance == null) 
+				if(instance == null) 
 				{
 					Debug.Log("Nothing" + typeof(T).ToString());
 	                return null;				
 				}
 			}
- 			return Singleton<T>.instance;
+ 			return instance;
 		}
 	}
 }

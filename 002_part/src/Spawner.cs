@@ -179,7 +179,7 @@ Debug.Log ("called repeat");
 							}
 							
 							else {
-								var obj = PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
+								PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
 							}
 							
 							
@@ -214,7 +214,7 @@ Debug.Log ("called repeat");
 							if (rnd <= 3f) {
 								heli = PhotonNetwork.InstantiateSceneObject ("chopperin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
 							} else {
-								var obj = PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
+								PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
 							}
 							
 							float scale = UnityEngine.Random.Range (5, 20);
@@ -244,7 +244,7 @@ Debug.Log ("called repeat");
 							}
 							
 							else {
-								var obj = PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
+								PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
 							}
 							
 							
@@ -275,7 +275,7 @@ Debug.Log ("called repeat");
 							}
 							
 							else {
-								var obj = PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
+								PhotonNetwork.InstantiateSceneObject ("aeroin", transform.position + new Vector3 (UnityEngine.Random.Range (-Radiun, Radiun), 20, UnityEngine.Random.Range (-Radiun, Radiun)), Quaternion.identity, 0, null);
 							}
 							
 							

@@ -240,9 +240,9 @@ public class UIwin : MonoBehaviour {
 		Debug.Log("damage first called ******************************"+damagei);
 		ObscuredPrefs.SetInt("damage",damagei);
 		Debug.Log("damage first saved ******************************"+damagei);
-		speedf = (float)speedi*1f;
-		shieldf = (float)shieldi*1f;
-		damagef = (float)damagei*1f;
+		speedf = speedi;
+		shieldf = shieldi;
+		damagef = damagei;
 		speediF = 10000*(1f+speedf/10);
 		shieldiF = 10000*(1f+shieldf/10);
 		damageiF = 10000*(1f+damagef/10);

@@ -24,7 +24,7 @@ public class escbool : MonoBehaviour {
 		my.SetActive(true);
 	}
 	public void escok(){
-        ((DamageManager)tank.GetComponent(typeof(DamageManager))).escesc();
+        tank.GetComponent<DamageManager>().escesc();
 		my.SetActive(false);
 	}
 	public void escnok(){

@@ -7,7 +7,7 @@ public class tanggen : MonoBehaviour {
 
 		// Master client only, so the room gets one tower rather than one per player.
 		if (PhotonNetwork.isMasterClient) {
-			GameObject tower =	PhotonNetwork.InstantiateSceneObject("artillery_tower",transform.position, transform.rotation, 0, null);
+			PhotonNetwork.InstantiateSceneObject("artillery_tower",transform.position, transform.rotation, 0, null);
 
 
 				}

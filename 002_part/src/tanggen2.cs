@@ -7,7 +7,7 @@ public class tanggen2 : MonoBehaviour {
 		
 		// Master client only, so the room gets one artillery piece rather than one per player.
 		if (PhotonNetwork.isMasterClient) {
-			GameObject artillery =	PhotonNetwork.InstantiateSceneObject("artillery",transform.position, transform.rotation, 0, null);
+			PhotonNetwork.InstantiateSceneObject("artillery",transform.position, transform.rotation, 0, null);
 			
 			
 		}
