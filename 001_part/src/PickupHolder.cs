@@ -101,7 +101,7 @@ public class PickupHolder : UnityEngine.MonoBehaviour
 			// When a target is set, each pickup prefab must carry a Pickup component.
 			if(this.target != null)
 			{
-				((Pickup)clone.GetComponent(typeof(Pickup))).target = this.target;
+				clone.GetComponent<Pickup>().target = this.target;
 			}
 		}
 	}
