@@ -1453,7 +1453,7 @@ IEnumerator Rereload()
 				
 				Transform outer = transform;
 				if (ShellOuter.Length > 0) {
-					outer = ShellOuter[currentOuter];
+					outer = ShellOuter[currentOuter % ShellOuter.Length];
 				}
 				stringshell = Shell.transform.name;
 				GameObject shell = (GameObject)Instantiate (Shell, outer.position, Random.rotation);
